@@ -1,0 +1,51 @@
+using System;
+using System.Collections;
+
+public class RequestRedeemParseJSON : ParseJSON
+{
+	//Constructor
+	public RequestRedeemParseJSON() : base()
+	{
+	}
+	
+	public override MessageJSON Parse(byte[] json)
+	{
+		//Creating an ecoder for get UTF-8 characteres from Response JSON
+		System.Text.Encoding encoding = System.Text.Encoding.UTF8;
+		
+		//Get string from JSON
+		string strJson = encoding.GetString( json );
+		
+		return Parse (strJson);
+	}
+	
+	public override MessageJSON Parse(string json)
+	{
+		RedeemMessageJSON message = new RedeemMessageJSON();
+
+		// A non-object reply returns error -1 with empty userName and product.
+		object obj = MiniParseJSON.JsonDecode( json );
+
+		if( obj is Hashtable )
+		{
+			Hashtable hashTable = (Hashtable)obj;
+			
+			int result = 0;
+			
+			// Throws when the error key is absent.
+			Int32.TryParse( hashTable[FIELD_ERROR].ToString() , out result );
+			
+			message.error = result;
+			
+			message.msgError = (string)hashTable[FIELD_MSG_ERROR];
+
+			// Missing keys set these to null; non-string values throw.
+			message.userName = (string)hashTable[ FIELD_USER_NAME ];
+
+			message.product = (string)hashTable[ FIELD_GAME_PRODUCT ];
+		}
+
+
+		return message;
+	}
+}
