@@ -94,6 +94,12 @@ public class MenuStore : MonoBehaviour
     private static bool hadAnyPurchasesRestore = false;
     
     private void Update() {
+        // Refunds collected by BillingFacadeObject are taken back one id at a time, then dropped.
+        while (BillingFacadeObject.refundedList.Count > 0) {
+            ProcessRefund(GetItemIDByName(BillingFacadeObject.refundedList[0]));
+            BillingFacadeObject.refundedList.RemoveAt(0);
+        }
+
         if(!processList || panelManager.CurrentPanel.name == "EARNED COINS")
             return;
 

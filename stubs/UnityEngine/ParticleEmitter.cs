@@ -1,0 +1,8 @@
+// Stand-in for Unity's legacy ParticleEmitter (engine stand-in): plain data.
+namespace UnityEngine
+{
+	public class ParticleEmitter : Component
+	{
+		public bool emit = true;
+	}
+}
