@@ -316,24 +316,7 @@ public static class Program
 	/// </summary>
 	static string Prefs()
 	{
-		string[] keys = {
-			"grana", "novidades", "volumemusic", "volumefx", "oponentes", "dificuldade", "camera", "playerName",
-			"Carenagem", "Chassi", "Motor", "Roda", "Equipamentos", "Colocacoes", "MelhoresTempos",
-			"UnlockAdvancedLevel", "UnlockProLevel", "editorExtraSet1", "IsFirstTimeOnGhostMode", "IsFirstTimeOnSkillz",
-			"dismissFeaturedOffer", "pistaNomes", "pistaNomes_downloaded",
-			MainScript.KEY_WARNING_MESSAGE_PROMOTION, MainScript.KEY_PLAYER_EMAIL
-		};
-		List<string> lines = new List<string>();
-		foreach (string key in keys.Where(PlayerPrefs.HasKey))
-		{
-			string text = PlayerPrefs.GetString(key, null);
-			int number = PlayerPrefs.GetInt(key, int.MinValue);
-			lines.Add(key + " = " + (text != null ? "\"" + OneLine(text) + "\""
-				: number != int.MinValue ? number.ToString(Inv)
-				: PlayerPrefs.GetFloat(key).ToString("0.###", Inv)));
-		}
-		lines.Add("(keys named after tracks are not listed)");
-		return string.Join(Environment.NewLine, lines);
+		return string.Join(Environment.NewLine, PlayerPrefs.All().Select(p => p.Key + " = " + Format(p.Value)));
 	}
 
 	#endregion
@@ -476,6 +459,18 @@ public static class Program
 			if (c == null)
 				throw new ArgumentException(text + " has no " + type.Name);
 			return c;
+		}
+		if (type == typeof(Record))
+		{
+			// A leaderboard row as the server sends it: "field=value;field=value..." (Record.PopulateObject).
+			Record record = new Record();
+			foreach (string pair in text.Split(';'))
+			{
+				int eq = pair.IndexOf('=');
+				if (eq > 0)
+					record.PopulateObject(pair.Substring(0, eq).Trim(), pair.Substring(eq + 1).Trim());
+			}
+			return record;
 		}
 		throw new ArgumentException("cannot set a " + type.Name + " from text");
 	}

@@ -56,6 +56,13 @@ namespace UnityEngine
 			if (key != null && values.Remove(key)) dirty = true;
 		}
 
+		/// <summary>Stand-in only: every key with its value, for the host's prefs command.</summary>
+		public static SortedDictionary<string, object> All()
+		{
+			EnsureLoaded();
+			return new SortedDictionary<string, object>(values, StringComparer.Ordinal);
+		}
+
 		private static object Get(string key)
 		{
 			EnsureLoaded();
