@@ -7,6 +7,9 @@ public class HTRActivity
 {
 	private static HTRActivity instance;
 
+	// The machine's user name; a test may set a longer one.
+	public static string UserName = Environment.UserName;
+
 	public static HTRActivity GetInstance_HTRActivity()
 	{
 		if (instance == null)
@@ -30,6 +33,6 @@ public class HTRActivity
 
 	public string getUserName()
 	{
-		return Environment.UserName;
+		return UserName;
 	}
 }
