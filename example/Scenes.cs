@@ -15,5 +15,6 @@ public static class Scenes
 		Prefabs.Register();
 		RaceScenes.Register();
 		EditorScenes.Register();
+		RecordsScenes.Register();
 	}
 }
