@@ -29,6 +29,7 @@ public static class MenuScenes
 		GameObject planoFundo = Add<MeshRenderer>("PlanoFundo").gameObject;
 		GameObject carroAmostra = Obj("CarroAmostra");
 		AudioSource music = Add<AudioSource>("Music");
+		music.loop = true;
 
 		// The panels
 		UIPanelManager manager = Add<UIPanelManager>("PanelManager");
@@ -106,6 +107,7 @@ public static class MenuScenes
 		menu.carrosplayers = Enumerable.Range(0, CARS).Select(Prefabs.Car).ToArray();
 		menu.eixoderotacao = new Vector3(0, 1, 0);
 		menu.MusicaMenu = Add<AudioSource>("MusicaMenu");
+		menu.MusicaMenu.loop = true;
 		menu.Fxefect = Add<AudioSource>("Fxefect");
 		menu.logo = Obj("Logo");
 		Obj("SPLASH SCREEN BANNER");

@@ -94,7 +94,7 @@ public static class Prefabs
 	static GameObject BuildMusic()
 	{
 		GameObject music = new GameObject("Music1");
-		music.AddComponent<AudioSource>();
+		music.AddComponent<AudioSource>().loop = true;
 		music.AddComponent<MusicControl>();
 		return music;
 	}
@@ -115,6 +115,7 @@ public static class Prefabs
 		car.AddComponent<Collider>();
 		AudioSource motor = car.AddComponent<AudioSource>();
 		AudioSource peel = car.AddComponent<AudioSource>();
+		motor.loop = peel.loop = true;
 		AudioListener listener = car.AddComponent<AudioListener>();
 		listener.enabled = false;
 		car.AddComponent<NetworkView>();
