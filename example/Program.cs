@@ -448,6 +448,12 @@ public static class Program
 			return Enum.Parse(type, text, true);
 		if (type.IsPrimitive || type == typeof(decimal))
 			return System.Convert.ChangeType(double.Parse(text, Inv), type, Inv);
+		if (type == typeof(Vector3))
+		{
+			// "x,y,z", or as show prints it: "(x, y, z)".
+			float[] v = text.Trim('(', ')').Split(',').Select(n => float.Parse(n, Inv)).ToArray();
+			return new Vector3(v[0], v[1], v[2]);
+		}
 		if (typeof(GameObject).IsAssignableFrom(type) || typeof(Component).IsAssignableFrom(type))
 		{
 			GameObject o = FindObject(text);

@@ -44,6 +44,7 @@ public static class RaceScenes
 		inst.Waypoints = pista.largada;
 		inst.OficialT = new OficialTimer[4];
 		inst.Beep = Prefabs.Child(control, "Beep", Vector3.zero).AddComponent<AudioSource>();
+		inst.passby = 3;	// beeps at 3, 2, 1, then the start beep at 0
 		inst.HUD = hud;
 		inst.Cam = cam;
 		control.AddComponent<PositionControl>();
@@ -202,8 +203,9 @@ public static class RaceScenes
 
 		GameObject podium = Panel(managerObj, "TELA PODIUM");
 		hud.BestLapFim = Text(podium, "BestLapFim", "");
-		hud.record = Prefabs.Child(podium, "RECORD", Vector3.zero);
+		hud.record = Text(podium, "RECORD", "NEW RECORD").gameObject;
 		hud.next = Button(podium, "Next");
+		Text(hud.next, "NextLabel", "NEXT TRACK");
 		Button(podium, "Restart");
 		Button(podium, "Quit");
 
