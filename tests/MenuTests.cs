@@ -14,6 +14,7 @@ public class MenuTests : GameTest
 	[Fact]
 	public void SettingsAreSavedOrDiscardedAndTheNameKept()
 	{
+		PlayerPrefs.SetInt(MainScript.KEY_WARNING_MESSAGE_PROMOTION, 1);
 		Load("Menu");
 		GameObject.Find("MusicSlider").GetComponent<UISlider>().Value = 0.25f;
 		Radio("Opponents1").SendMessage("OnPress");
@@ -51,6 +52,7 @@ public class MenuTests : GameTest
 	{
 		MainScript.Colocacoes = new int[30];
 		MainScript.UnlockedAdvancedLevel = 0;
+		PlayerPrefs.SetInt(MainScript.KEY_WARNING_MESSAGE_PROMOTION, 1);
 		Load("Menu");
 		Send("MenuInicial", "Advanced");
 		Assert.Equal("Menu", EngineHost.CurrentScene);
@@ -73,6 +75,7 @@ public class MenuTests : GameTest
 	public void GhostModeWarnsTheFirstTimeThenOpensTheChampionship()
 	{
 		MainScript.IsFirstTimeOnGhostMode = 1;
+		PlayerPrefs.SetInt(MainScript.KEY_WARNING_MESSAGE_PROMOTION, 1);
 		Load("Menu");
 		Send("MenuInicial", "GhostMode");
 		Assert.True(GameObject.Find("GhostModeWarning") != null);

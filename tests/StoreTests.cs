@@ -16,6 +16,8 @@ public class StoreTests : GameTest
 		MainScript.Colocacoes = new int[30];
 		MainScript.UnlockedAdvancedLevel = MainScript.UnlockedProLevel = 0;
 		TrackEditor.extraSetUnlocked[0] = false;
+		// The contest was answered before, so no server reply brings its offer in over the store's panels
+		PlayerPrefs.SetInt(MainScript.KEY_WARNING_MESSAGE_PROMOTION, 1);
 		Load(scene);
 	}
 
