@@ -13,11 +13,6 @@ public class GhostModeFromServer : MonoBehaviour
 {
 	private const string GHOST_DOWNLOAD_URL = MainScript.DOMAIN_SERVER + "/games/htr/ghost_download.php";
 
-	/// <summary>
-	/// Real seconds to wait for the server before going on without a ghost.
-	/// </summary>
-	private const float TIMEOUT = 15f;
-
 	public GhostTrackInfo GhostData;
 
 	public List<RecordGameplay.GameplayEvent> ReplayData;
@@ -47,13 +42,10 @@ public class GhostModeFromServer : MonoBehaviour
 		WWWForm form = new WWWForm();
 		form.AddField("trackID", trackID);
 		WWW www = new WWW(GHOST_DOWNLOAD_URL, form);
-		float inicio = Time.realtimeSinceStartup;
-		while (!www.isDone && Time.realtimeSinceStartup - inicio < TIMEOUT)
-		{
-			yield return null;
-		}
+		// Waits for the answer or the error (no connection, no server).
+		yield return www;
 
-		if (www.isDone && string.IsNullOrEmpty(www.error))
+		if (string.IsNullOrEmpty(www.error))
 		{
 			// {"error":0,"ghost":[11 strings]} or {"error":1,"msgError":"NO GHOST"}
 			Hashtable resposta = MiniParseJSON.JsonDecode(www.text) as Hashtable;

@@ -1,6 +1,8 @@
 // Stand-in for Unity's WWW (engine stand-in): real HTTP through System.Net.Http in the background.
 // GAME_SERVER (or ServerOverride) replaces the scheme, host and port of every request URL.
 // isDone turns true once the reply is in; reading error, text, bytes or texture waits for it.
+// Frames take no real time here, so the first look at isDone waits up to ANSWER_WAIT of real time
+// for the reply: a server that answers is seen at once; a silent one still lets the game time out.
 using System;
 using System.Net;
 using System.Net.Http;
@@ -12,7 +14,10 @@ namespace UnityEngine
 	public class WWW
 	{
 		public static string ServerOverride;
-		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+		// Unity's WWW never times out; this bound only lies past ServerManager's own 30 s time-out.
+		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(60) };
+		static readonly TimeSpan ANSWER_WAIT = TimeSpan.FromSeconds(3);
+		bool waited;
 
 		readonly string url;
 		readonly Task task;
@@ -73,7 +78,15 @@ namespace UnityEngine
 
 		public bool isDone
 		{
-			get { return task.IsCompleted; }
+			get
+			{
+				if (!waited)
+				{
+					waited = true;
+					task.Wait(ANSWER_WAIT);
+				}
+				return task.IsCompleted;
+			}
 		}
 
 		public string error
