@@ -75,11 +75,16 @@ internal static class GameServerState
 
 	#region Data files
 
+	public static JsonNode LoadDataFile( string fileName )
+	{
+		return JsonNode.Parse( File.ReadAllText( DataPath( fileName ) ) );
+	}
+
 	/// <summary>
 	/// A data file of stubs/GameServer/data, beside the GameServer assembly (or the program that
 	/// loaded it).
 	/// </summary>
-	public static JsonNode LoadDataFile( string fileName )
+	public static string DataPath( string fileName )
 	{
 		string[] folders =
 		{
@@ -97,7 +102,7 @@ internal static class GameServerState
 			string path = Path.Combine( folder , "data" , fileName );
 			if( File.Exists( path ) )
 			{
-				return JsonNode.Parse( File.ReadAllText( path ) );
+				return path;
 			}
 		}
 

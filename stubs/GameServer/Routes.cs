@@ -2,6 +2,7 @@
 // with the JSON keys the game's reply parsers read (src/ParseJSON.cs).
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Net;
 using System.Text.Json.Nodes;
 
@@ -30,7 +31,7 @@ internal static class Routes
 			// every image the banner list points at is a blank one
 			Reply image = new Reply( );
 			image.contentType = "image/png";
-			image.body = BlankPng.Create( 240 , 30 );
+			image.body = File.ReadAllBytes( GameServerState.DataPath( "blank.png" ) );
 			return image;
 		}
 
