@@ -1,4 +1,5 @@
 using UnityEngine;
+using static Build;
 
 /// <summary>
 /// The custom track scenes as the player builds them: TrackselectionPlayer (the player's saved
@@ -49,7 +50,7 @@ public static class EditorScenes
 	/// </summary>
 	static GameObject BuildPiece(int id)
 	{
-		GameObject piece = Prefabs.Model("peca" + id);
+		GameObject piece = Model("peca" + id);
 		float turn = pieceTurn[id];
 		float size = pieceSize[id];
 		Vector3 end = new Vector3(0, 0, size);
@@ -58,11 +59,11 @@ public static class EditorScenes
 			float angle = Mathf.Abs(turn) * Mathf.Deg2Rad;
 			end = new Vector3(Mathf.Sign(turn) * size * (1 - Mathf.Cos(angle)), 0, size * Mathf.Sin(angle));
 		}
-		GameObject locator = Prefabs.Child(piece, "locator1", end);
+		GameObject locator = Child(piece, "locator1", end);
 		locator.transform.localRotation = Quaternion.Euler(0, turn, 0);
 		if (id == FINISH_PIECE)
 		{
-			Prefabs.Model("joint2").transform.parent = piece.transform;
+			Model("joint2", piece);
 		}
 		return piece;
 	}
@@ -97,13 +98,13 @@ public static class EditorScenes
 		UIPanelManager manager = Add<UIPanelManager>("PanelManager");
 
 		// TRACKSELECT, the first page
-		GameObject select = Panel(manager, "TRACKSELECT");
+		GameObject select = Panel(manager, "TRACKSELECT").gameObject;
 		SpriteText titulo = Text(select, "Titulo");
 		SpriteText bestTime = Text(select, "BestTime");
 		GameObject emptyText = Text(select, "EmptyText", "NO TRACK HERE YET").gameObject;
-		GameObject botaoRace = Button(select, "BotaoRace");
-		GameObject botaoEdit = Button(select, "BotaoEdit");
-		GameObject botaoCreate = Button(select, "BotaoCreate");
+		GameObject botaoRace = Button(select, "BotaoRace").gameObject;
+		GameObject botaoEdit = Button(select, "BotaoEdit").gameObject;
+		GameObject botaoCreate = Button(select, "BotaoCreate").gameObject;
 		GameObject shareBtnPai = Obj("Share", select);
 		UIStateToggleBtn shareBtn = Add<UIStateToggleBtn>("ShareBtn", shareBtnPai);
 		GameObject setas = Obj("Setas", select);
@@ -115,27 +116,27 @@ public static class EditorScenes
 			moedas[i] = Obj("Moeda" + (i + 1), moedasPai);
 
 		// The server's reply; OK goes back to the page btnChangePanelMessage names
-		GameObject message = Panel(manager, "MESSAGE");
+		GameObject message = Panel(manager, "MESSAGE").gameObject;
 		SpriteText messageRequest = Text(message, "MessageRequest");
-		GameObject botaoOK = Button(message, "BotaoOK");
+		GameObject botaoOK = Button(message, "BotaoOK").gameObject;
 		UIBtnChangePanel btnChangePanelMessage = ChangePanel(botaoOK, "TRACKSELECT");
 
 		// The contest offer: yes (ShowRulesShareTrackPromotion), no (DontWantParticipateShareTrackPromotion)
-		GameObject contest = Panel(manager, "MESSAGE_SHARE_TRACK_CONTEST");
+		GameObject contest = Panel(manager, "MESSAGE_SHARE_TRACK_CONTEST").gameObject;
 		SpriteText messageShareTrackContest = Text(contest, "MessageShareTrackContest");
 		Button(contest, "BtnYes");
 		Button(contest, "BtnNo");
 
 		// The rules pages (NextPage, PrevPage) and the e-mail; OK is ShareTrackContestRules
-		GameObject rules = Panel(manager, "MESSAGE_AGREEMENT_CONTEST");
+		GameObject rules = Panel(manager, "MESSAGE_AGREEMENT_CONTEST").gameObject;
 		SpriteTextExtended messageRules = Add<SpriteTextExtended>("MessageRules", rules);
 		SpriteText lblNumberPages = Text(rules, "LblNumberPages");
-		UIButton btnOk = Add<UIButton>("BtnOk", rules);
-		UIButton btnCancel = Add<UIButton>("BtnCancel", rules);
+		UIButton btnOk = Button(rules, "BtnOk");
+		UIButton btnCancel = Button(rules, "BtnCancel");
 		ChangePanel(btnCancel.gameObject, "TRACKSELECT");
-		UIButton btnNext = Add<UIButton>("BtnNext", rules);
-		UIButton btnPrev = Add<UIButton>("BtnPrev", rules);
-		UITextField txtEmail = Add<UITextField>("TxtEmail", rules);
+		UIButton btnNext = Button(rules, "BtnNext");
+		UIButton btnPrev = Button(rules, "BtnPrev");
+		UITextField txtEmail = Field(rules, "TxtEmail");
 
 		ShareTrackManager shareManager = Add<ShareTrackManager>("ShareTrackManager");
 
@@ -197,7 +198,7 @@ public static class EditorScenes
 
 		UIPanelManager manager = Add<UIPanelManager>("PanelManager");
 
-		GameObject editorPanel = Panel(manager, "EDITOR");
+		GameObject editorPanel = Panel(manager, "EDITOR").gameObject;
 		Button(editorPanel, "BtnTest");
 		Button(editorPanel, "BtnBuyTrackSet");
 		GameObject lockExtraSet = Obj("LockExtraSet1", editorPanel);
@@ -205,12 +206,12 @@ public static class EditorScenes
 			lockExtraSet.SetActiveRecursively(false);
 
 		// TEST: the HUD's throttle and speed, and the way back (EndTest)
-		GameObject test = Panel(manager, "TEST");
+		GameObject test = Panel(manager, "TEST").gameObject;
 		Button(test, "BtnEndTest");
 
-		GameObject buyResponse = Panel(manager, "BUY RESPONSE");
+		GameObject buyResponse = Panel(manager, "BUY RESPONSE").gameObject;
 		SpriteText earnedMessage = Text(buyResponse, "EarnedMessage");
-		ChangePanel(Button(buyResponse, "BtnOkBuy"), "EDITOR");
+		ChangePanel(Button(buyResponse, "BtnOkBuy").gameObject, "EDITOR");
 
 		PiecePages();
 
@@ -259,16 +260,16 @@ public static class EditorScenes
 		UIPanelManager pages = Add<UIPanelManager>("PiecePages");
 		for (int i = 1; i <= PAGES; i++)
 		{
-			GameObject page = Panel(pages, "PAGE" + i);
+			GameObject page = Panel(pages, "PAGE" + i).gameObject;
 			if (i < PAGES)
-				ChangePanel(Button(page, "Next" + i), "PAGE" + (i + 1));
+				ChangePanel(Button(page, "Next" + i).gameObject, "PAGE" + (i + 1));
 			if (i > 1)
-				ChangePanel(Button(page, "Prev" + i), "PAGE" + (i - 1));
+				ChangePanel(Button(page, "Prev" + i).gameObject, "PAGE" + (i - 1));
 		}
 		SetasSelecao setas = Add<SetasSelecao>("SetasSelecao");
 		setas.panelManager = pages;
-		setas.arrowNext = Button(setas.gameObject, "ArrowNext");
-		setas.arrowPrev = Button(setas.gameObject, "ArrowPrev");
+		setas.arrowNext = Button(setas.gameObject, "ArrowNext").gameObject;
+		setas.arrowPrev = Button(setas.gameObject, "ArrowPrev").gameObject;
 	}
 
 	/// <summary>
@@ -290,7 +291,7 @@ public static class EditorScenes
 			{
 				float ang = 2 * Mathf.PI * k / WAYS;
 				Vector3 p = new Vector3(-60 + rx * Mathf.Cos(ang), 0, rz * Mathf.Sin(ang));
-				ways[k] = Prefabs.Child(lane, "Way" + faixa + "_" + k, p).AddComponent<nextWay>();
+				ways[k] = Child(lane, "Way" + faixa + "_" + k, p).AddComponent<nextWay>();
 			}
 			for (int k = 0; k < WAYS; k++)
 				ways[k].Proximo = ways[(k + 1) % WAYS].gameObject;
@@ -298,57 +299,6 @@ public static class EditorScenes
 			first[faixa] = ways[0].gameObject;
 		}
 		return first;
-	}
-
-	#endregion
-
-	#region Helpers
-
-	static GameObject Obj(string name, GameObject parent = null)
-	{
-		GameObject o = new GameObject(name);
-		if (parent != null)
-			o.transform.parent = parent.transform;
-		return o;
-	}
-
-	static T Add<T>(string name, GameObject parent = null) where T : Component
-	{
-		return Obj(name, parent).AddComponent<T>();
-	}
-
-	/// <summary>A page of the manager, named as the scripts bring it in.</summary>
-	static GameObject Panel(UIPanelManager manager, string name)
-	{
-		return Add<UIPanel>(name, manager.gameObject).gameObject;
-	}
-
-	static SpriteText Text(GameObject parent, string name, string text = "")
-	{
-		SpriteText label = Add<SpriteText>(name, parent);
-		label.Text = text;
-		return label;
-	}
-
-	static GameObject Button(GameObject parent, string name)
-	{
-		return Add<UIButton>(name, parent).gameObject;
-	}
-
-	/// <summary>Pressing the button (host: send OBJECT OnPress) brings that panel in.</summary>
-	static UIBtnChangePanel ChangePanel(GameObject button, string panel)
-	{
-		UIBtnChangePanel change = button.AddComponent<UIBtnChangePanel>();
-		change.panel = panel;
-		return change;
-	}
-
-	/// <summary>A UISlider with its knob (a UIButton child).</summary>
-	static UISlider Slider(GameObject parent, string name)
-	{
-		GameObject go = Obj(name, parent);
-		Button(go, "knob");
-		return go.AddComponent<UISlider>();
 	}
 
 	#endregion

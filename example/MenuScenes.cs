@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using static Build;
 
 /// <summary>
 /// The start scenes as the player builds them: PreMenu (start screen and offers), Loading (the
@@ -41,11 +42,11 @@ public static class MenuScenes
 		GameObject featured = Panel(manager, "FEATURED OFFER").gameObject;
 		SpriteText offerName = Text(featured, "OfferName");
 		SpriteText offerDesc = Text(featured, "OfferDesc");
-		UISlider speedBar = Slider(featured, "SpeedBar");
-		UISlider accelerationBar = Slider(featured, "AccelerationBar");
-		UISlider gripBar = Slider(featured, "GripBar");
-		ChangePanel(featured, "BtnDismiss", "FEATURED WARN");
-		ChangePanel(featured, "BtnExit", "TELA SAIR");
+		UISlider speedBar = Slider(featured, "SpeedBar", false);
+		UISlider accelerationBar = Slider(featured, "AccelerationBar", false);
+		UISlider gripBar = Slider(featured, "GripBar", false);
+		ChangePanel(Obj("BtnDismiss", featured), "FEATURED WARN");
+		ChangePanel(Obj("BtnExit", featured), "TELA SAIR");
 
 		GameObject coinsOffer = Panel(manager, "COINS OFFER").gameObject;
 		SpriteText offerDesc2 = Text(coinsOffer, "OfferDesc2");
@@ -118,27 +119,27 @@ public static class MenuScenes
 		// MENU, the first panel: the way to the other pages and the hidden redeem button
 		menu.menuPane = Panel(manager, "MENU");
 		GameObject main = menu.menuPane.gameObject;
-		ChangePanel(main, "BtnRace", "RACE");
-		ChangePanel(main, "BtnCustomTracks", "CUSTOM TRACKS");
-		ChangePanel(main, "BtnContestTracks", "CONTEST TRACKS");
-		ChangePanel(main, "BtnRecords", "RECORDS");
-		ChangePanel(main, "BtnOptions", "OPTIONS");
-		ChangePanel(main, "BtnProfile", "PROFILE");
+		ChangePanel(Obj("BtnRace", main), "RACE");
+		ChangePanel(Obj("BtnCustomTracks", main), "CUSTOM TRACKS");
+		ChangePanel(Obj("BtnContestTracks", main), "CONTEST TRACKS");
+		ChangePanel(Obj("BtnRecords", main), "RECORDS");
+		ChangePanel(Obj("BtnOptions", main), "OPTIONS");
+		ChangePanel(Obj("BtnProfile", main), "PROFILE");
 		UIButton redeemBtn = Button(main, "RedeemBtn");
 
 		Panel(manager, "TELA SAIR");
 
 		// OPTIONS: volumes, the three radio groups and the control toggle
 		GameObject options = Panel(manager, "OPTIONS").gameObject;
-		menu.Musica = Slider(options, "MusicSlider");
-		menu.FX = Slider(options, "FxSlider");
+		menu.Musica = Slider(options, "MusicSlider", false);
+		menu.FX = Slider(options, "FxSlider", false);
 		menu.oponentesSelec = Radios(options, "Opponents", menu, "FxPlay", "Opponents1", "Opponents2", "Opponents3");
 		menu.dificuldadeSelec = Radios(options, "Difficulty", menu, "FxPlay", "Easy", "Medium", "Hard");
 		menu.cameraSelec = Radios(options, "Camera", menu, null, "Camera0", "Camera1", "Camera2");
 		for (int i = 0; i < menu.cameraSelec.Length; i++)
 			menu.cameraSelec[i].methodToInvoke = "ChangeCam" + i;
 		menu.botao = Text(options, "ControlLabel", MainScript.controle ? "Wheel" : "Touch");
-		ChangePanel(options, "BtnCredits", "CREDITOS");
+		ChangePanel(Obj("BtnCredits", options), "CREDITOS");
 
 		GameObject creditos = Panel(manager, "CREDITOS").gameObject;
 		menu.credits = Obj("Credits", creditos).transform;
@@ -148,13 +149,13 @@ public static class MenuScenes
 		GameObject profile = Panel(manager, "PROFILE").gameObject;
 		menu.playerName = Text(profile, "PlayerName");
 		menu.playerNameInput = Field(profile, "PlayerNameInput");
-		ChangePanel(profile, "BtnResetGame", "RESETGAME");
+		ChangePanel(Obj("BtnResetGame", profile), "RESETGAME");
 		Panel(manager, "RESETGAME");
 
 		// RACE and its championship page with the league locks
 		menu.racePane = Panel(manager, "RACE");
 		menu.playerName_Race = Text(menu.racePane.gameObject, "PlayerNameRace");
-		ChangePanel(menu.racePane.gameObject, "BtnChampionship", "CHAMPIONSHIP");
+		ChangePanel(Obj("BtnChampionship", menu.racePane.gameObject), "CHAMPIONSHIP");
 		menu.championshipPane = Panel(manager, "CHAMPIONSHIP");
 		menu.lockAdvanced = Obj("LockAdvanced", menu.championshipPane.gameObject);
 		menu.lockPro = Obj("LockPro", menu.championshipPane.gameObject);
@@ -241,75 +242,6 @@ public static class MenuScenes
 	#endregion
 
 	#region Helpers
-
-	static GameObject Obj(string name, GameObject parent = null)
-	{
-		GameObject o = new GameObject(name);
-		if (parent != null)
-			o.transform.parent = parent.transform;
-		return o;
-	}
-
-	static T Add<T>(string name, GameObject parent = null) where T : Component
-	{
-		return Obj(name, parent).AddComponent<T>();
-	}
-
-	/// <summary>
-	/// A page of the manager, named as the scripts bring it in.
-	/// </summary>
-	static UIPanel Panel(UIPanelManager manager, string name)
-	{
-		return Add<UIPanel>(name, manager.gameObject);
-	}
-
-	static SpriteText Text(GameObject parent, string name, string text = "")
-	{
-		SpriteText label = Add<SpriteText>(name, parent);
-		label.Text = text;
-		return label;
-	}
-
-	static UIButton Button(GameObject parent, string name)
-	{
-		return Add<UIButton>(name, parent);
-	}
-
-	/// <summary>
-	/// A button that brings in a panel of the manager above it (host: send NAME OnPress).
-	/// </summary>
-	static UIBtnChangePanel ChangePanel(GameObject parent, string name, string panel)
-	{
-		UIBtnChangePanel button = Add<UIBtnChangePanel>(name, parent);
-		button.panel = panel;
-		return button;
-	}
-
-	static UISlider Slider(GameObject parent, string name)
-	{
-		return Add<UISlider>(name, parent);
-	}
-
-	static UITextField Field(GameObject parent, string name)
-	{
-		return Add<UITextField>(name, parent);
-	}
-
-	/// <summary>
-	/// A radio group: the buttons share the group object as parent; pressing one calls method on
-	/// script.
-	/// </summary>
-	static UIRadioBtn[] Radios(GameObject parent, string group, MonoBehaviour script, string method, params string[] names)
-	{
-		GameObject groupObject = Obj(group, parent);
-		return names.Select(n =>
-		{
-			UIRadioBtn radio = Add<UIRadioBtn>(n, groupObject);
-			radio.scriptWithMethodToInvoke = script;
-			radio.methodToInvoke = method ?? "";
-			return radio;
-		}).ToArray();
-	}
 
 	static MenuStore Store(UIPanelManager manager, SpriteText earnedMessage)
 	{

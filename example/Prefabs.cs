@@ -1,4 +1,5 @@
 using UnityEngine;
+using static Build;
 
 /// <summary>
 /// The assets the game loads by name (Resources.Load) or links in the inspector: the 20 cars, the
@@ -58,35 +59,11 @@ public static class Prefabs
 		return (GameObject)Resources.Load("cars/" + carNames[i]);
 	}
 
-	/// <summary>A fresh blank material.</summary>
-	public static Material BlankMaterial()
-	{
-		return new Material(Shader.Find("Diffuse"));
-	}
-
-	/// <summary>A plain object with a MeshRenderer and a blank material (blank art).</summary>
-	public static GameObject Model(string name)
-	{
-		GameObject go = new GameObject(name);
-		go.AddComponent<MeshRenderer>().material = BlankMaterial();
-		return go;
-	}
-
-	/// <summary>A child object at a local position.</summary>
-	public static GameObject Child(GameObject parent, string name, Vector3 localPosition)
-	{
-		GameObject go = new GameObject(name);
-		go.transform.parent = parent.transform;
-		go.transform.localPosition = localPosition;
-		return go;
-	}
-
 	/// <summary>A shadow: the object acelera moves under the car, with the one child it scales and turns.</summary>
 	static GameObject Shadow(string name)
 	{
 		GameObject shadow = new GameObject(name);
-		GameObject plane = Model("shadow");
-		plane.transform.parent = shadow.transform;
+		Model("shadow", shadow);
 		return shadow;
 	}
 
@@ -120,7 +97,7 @@ public static class Prefabs
 		listener.enabled = false;
 		car.AddComponent<NetworkView>();
 
-		Model("carroceria").transform.parent = car.transform;
+		Model("carroceria", car);
 		Child(car, "train", new Vector3(0f, 0.5f, 4f));
 
 		Vector3[] wheelSpots = {

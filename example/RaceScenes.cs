@@ -1,4 +1,5 @@
 using UnityEngine;
+using static Build;
 
 /// <summary>
 /// The race scenes: Pista00..Pista19 and PistaPlayer (a single race, Instanciador) and Multiplayer
@@ -43,7 +44,7 @@ public static class RaceScenes
 		inst.ingamecars = new GameObject[4];
 		inst.Waypoints = pista.largada;
 		inst.OficialT = new OficialTimer[4];
-		inst.Beep = Prefabs.Child(control, "Beep", Vector3.zero).AddComponent<AudioSource>();
+		inst.Beep = Add<AudioSource>("Beep", control);
 		inst.passby = 3;	// beeps at 3, 2, 1, then the start beep at 0
 		inst.HUD = hud;
 		inst.Cam = cam;
@@ -80,7 +81,7 @@ public static class RaceScenes
 		inet.Waypoints = pista.largada;
 		inet.OficialT = new OficialTimer[4];
 		inet.Servercontroler = serverControl;
-		inet.Beep = Prefabs.Child(control, "Beep", Vector3.zero).AddComponent<AudioSource>();
+		inet.Beep = Add<AudioSource>("Beep", control);
 		inet.HUD = hud;
 		inet.Cam = cam;
 		control.AddComponent<PositionControl>();
@@ -104,15 +105,15 @@ public static class RaceScenes
 	{
 		Pista pista = new Pista();
 		GameObject root = new GameObject(trackName);
-		GameObject ways = Prefabs.Child(root, "Waypoints", Vector3.zero);
+		GameObject ways = Obj("Waypoints", root);
 		for (int faixa = 0; faixa < 4; faixa++) {
-			GameObject lane = Prefabs.Child(ways, "Lane" + faixa, Vector3.zero);
+			GameObject lane = Obj("Lane" + faixa, ways);
 			float rx = RAIO_X + faixa * FAIXA, rz = RAIO_Z + faixa * FAIXA;
 			nextWay[] lista = new nextWay[WAYS];
 			for (int k = 0; k < WAYS; k++) {
 				float ang = -Mathf.PI / 2f + 2f * Mathf.PI * k / WAYS;
 				Vector3 p = new Vector3(rx * Mathf.Cos(ang), 0f, rz * Mathf.Sin(ang));
-				lista[k] = Prefabs.Child(lane, "Way" + faixa + "_" + k, p).AddComponent<nextWay>();
+				lista[k] = Child(lane, "Way" + faixa + "_" + k, p).AddComponent<nextWay>();
 			}
 			for (int k = 0; k < WAYS; k++)
 				lista[k].Proximo = lista[(k + 1) % WAYS].gameObject;
@@ -120,7 +121,7 @@ public static class RaceScenes
 			pista.largada[faixa] = lista[0].gameObject;
 
 			// The finish is at (0, 0, -rz), where the lane runs toward +x (yaw 90).
-			GameObject spot = Prefabs.Child(root, "Grid" + faixa, new Vector3(-RECUO_GRID, 0f, -rz));
+			GameObject spot = Child(root, "Grid" + faixa, new Vector3(-RECUO_GRID, 0f, -rz));
 			spot.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
 			pista.grid[faixa] = spot;
 		}
@@ -168,92 +169,55 @@ public static class RaceScenes
 		hud.cam = cam;
 
 		// In-race controls, switched off at the finish.
-		GameObject pai = Prefabs.Child(root, "pai", Vector3.zero);
+		GameObject pai = Obj("pai", root);
 		hud.pai = pai;
 		hud.velocimeterdigi = Slider(pai, "velocimeterdigi");
 		hud.acelerador = Slider(pai, "acelerador");
-		hud.Dpad = Prefabs.Child(pai, "Dpad", Vector3.zero);
+		hud.Dpad = Obj("Dpad", pai);
 		hud.volante = Slider(hud.Dpad, "volante");
-		hud.volantinho = Prefabs.Child(hud.Dpad, "volantinho", Vector3.zero).transform;
-		hud.menuTemp = Prefabs.Child(pai, "Reslot", Vector3.zero).AddComponent<UIButton>();
-		hud.Nitro = Text(pai, "Nitro", "");
-		hud.Lap = Text(pai, "Lap", "1");
-		hud.lapTotalGame = Text(pai, "lapTotalGame", "4");
-		hud.Position = Text(pai, "Position", "1");
-		hud.totalPositGame = Text(pai, "totalPositGame", "4");
-		hud.TotalTime = Text(pai, "TotalTime", "");
-		hud.BestLap = Text(pai, "BestLap", "");
-		hud.CurrLap = Text(pai, "CurrLap", "");
-		hud.RestartDesabilitado_txt = Prefabs.Child(pai, "RestartDesabilitado_txt", Vector3.zero);
-		GameObject cameras = Prefabs.Child(pai, "Cameras", Vector3.zero);
-		for (int i = 0; i < 3; i++) {
-			UIRadioBtn radio = Prefabs.Child(cameras, "ChangeCam" + i, Vector3.zero).AddComponent<UIRadioBtn>();
-			radio.methodToInvoke = "ChangeCam" + i;
-			radio.scriptWithMethodToInvoke = hud;
-		}
+		hud.volantinho = Obj("volantinho", hud.Dpad).transform;
+		hud.menuTemp = Button(pai, "Reslot");
+		hud.Nitro = Text(pai, "Nitro", "", true);
+		hud.Lap = Text(pai, "Lap", "1", true);
+		hud.lapTotalGame = Text(pai, "lapTotalGame", "4", true);
+		hud.Position = Text(pai, "Position", "1", true);
+		hud.totalPositGame = Text(pai, "totalPositGame", "4", true);
+		hud.TotalTime = Text(pai, "TotalTime", "", true);
+		hud.BestLap = Text(pai, "BestLap", "", true);
+		hud.CurrLap = Text(pai, "CurrLap", "", true);
+		hud.RestartDesabilitado_txt = Obj("RestartDesabilitado_txt", pai);
+		foreach (UIRadioBtn radio in Radios(pai, "Cameras", hud, null, "ChangeCam0", "ChangeCam1", "ChangeCam2"))
+			radio.methodToInvoke = radio.name;
 
-		GameObject managerObj = Prefabs.Child(root, "UIPanelManager", Vector3.zero);
-		hud.manager = managerObj.AddComponent<UIPanelManager>();
-		Panel(managerObj, "TELA JOGO");
+		hud.manager = Add<UIPanelManager>("UIPanelManager", root);
+		Panel(hud.manager, "TELA JOGO");
 
-		GameObject pause = Panel(managerObj, "TELA PAUSE");
-		Button(pause, "Resume").AddComponent<UIBtnChangePanel>().panel = "TELA JOGO";
+		GameObject pause = Panel(hud.manager, "TELA PAUSE").gameObject;
+		ChangePanel(Button(pause, "Resume").gameObject, "TELA JOGO");
 		Button(pause, "Restart");
 		Button(pause, "Quit");
 
-		GameObject podium = Panel(managerObj, "TELA PODIUM");
-		hud.BestLapFim = Text(podium, "BestLapFim", "");
-		hud.record = Text(podium, "RECORD", "NEW RECORD").gameObject;
-		hud.next = Button(podium, "Next");
-		Text(hud.next, "NextLabel", "NEXT TRACK");
+		GameObject podium = Panel(hud.manager, "TELA PODIUM").gameObject;
+		hud.BestLapFim = Text(podium, "BestLapFim", "", true);
+		hud.record = Text(podium, "RECORD", "NEW RECORD", true).gameObject;
+		hud.next = Button(podium, "Next").gameObject;
+		Text(hud.next, "NextLabel", "NEXT TRACK", true);
 		Button(podium, "Restart");
 		Button(podium, "Quit");
 
-		GameObject moedas = Prefabs.Child(podium, "MOEDAS", Vector3.zero);
+		GameObject moedas = Obj("MOEDAS", podium);
 		hud.moeadasPanelInfo = moedas;
-		hud.moedasGanhasPosicao = Text(moedas, "moedasGanhasPosicao", "0");
-		hud.moedasGanhasRecord = Text(moedas, "moedasGanhasRecord", "0");
-		hud.moedasGanhasTotal = Text(Prefabs.Child(moedas, "TOTAL", Vector3.zero), "moedasGanhasTotal", "0");
+		hud.moedasGanhasPosicao = Text(moedas, "moedasGanhasPosicao", "0", true);
+		hud.moedasGanhasRecord = Text(moedas, "moedasGanhasRecord", "0", true);
+		hud.moedasGanhasTotal = Text(Obj("TOTAL", moedas), "moedasGanhasTotal", "0", true);
 
-		GameObject ghostMoedas = Prefabs.Child(podium, "MOEDAS GHOST", Vector3.zero);
+		GameObject ghostMoedas = Obj("MOEDAS GHOST", podium);
 		hud.ghostMoedasPanelInfo = ghostMoedas;
-		hud.ghostMoedasGanhasPosicao = Text(ghostMoedas, "ghostMoedasGanhasPosicao", "0");
-		hud.ghostMoedasGanhasRecord = Text(ghostMoedas, "ghostMoedasGanhasRecord", "0");
-		hud.ghostMoedasGanhasMelhorTempo = Text(ghostMoedas, "ghostMoedasGanhasMelhorTempo", "0");
-		hud.ghostMoedasGanhasTotal = Text(Prefabs.Child(ghostMoedas, "TOTAL", Vector3.zero), "ghostMoedasGanhasTotal", "0");
+		hud.ghostMoedasGanhasPosicao = Text(ghostMoedas, "ghostMoedasGanhasPosicao", "0", true);
+		hud.ghostMoedasGanhasRecord = Text(ghostMoedas, "ghostMoedasGanhasRecord", "0", true);
+		hud.ghostMoedasGanhasMelhorTempo = Text(ghostMoedas, "ghostMoedasGanhasMelhorTempo", "0", true);
+		hud.ghostMoedasGanhasTotal = Text(Obj("TOTAL", ghostMoedas), "ghostMoedasGanhasTotal", "0", true);
 		return hud;
-	}
-
-	/// <summary>A SpriteText with its renderer and material (the ghost's name label copies BestLap's).</summary>
-	static SpriteText Text(GameObject parent, string name, string text)
-	{
-		GameObject go = Prefabs.Child(parent, name, Vector3.zero);
-		go.AddComponent<MeshRenderer>().material = Prefabs.BlankMaterial();
-		SpriteText sprite = go.AddComponent<SpriteText>();
-		sprite.Text = text;
-		return sprite;
-	}
-
-	/// <summary>A UISlider with its knob (a UIButton child).</summary>
-	static UISlider Slider(GameObject parent, string name)
-	{
-		GameObject go = Prefabs.Child(parent, name, Vector3.zero);
-		Prefabs.Child(go, "knob", Vector3.zero).AddComponent<UIButton>();
-		return go.AddComponent<UISlider>();
-	}
-
-	static GameObject Button(GameObject parent, string name)
-	{
-		GameObject go = Prefabs.Child(parent, name, Vector3.zero);
-		go.AddComponent<UIButton>();
-		return go;
-	}
-
-	static GameObject Panel(GameObject manager, string name)
-	{
-		GameObject go = Prefabs.Child(manager, name, Vector3.zero);
-		go.AddComponent<UIPanel>();
-		return go;
 	}
 
 	#endregion

@@ -1,4 +1,5 @@
 using UnityEngine;
+using static Build;
 
 /// <summary>
 /// The records scenes TrackRecordsSelection* (the menu's Records buttons load them): the record
@@ -34,7 +35,7 @@ public static class RecordsScenes
 		viewer.listaDeCarros = new GameObject[MainScript.nomesCarrosBD.Length];
 		for (int i = 0; i < viewer.listaDeCarros.Length; i++)
 			viewer.listaDeCarros[i] = Prefabs.Car(i);
-		viewer.pontoDoCarro = Prefabs.Child(root, "CarAnchor", new Vector3(0f, 0f, 10f));
+		viewer.pontoDoCarro = Child(root, "CarAnchor", new Vector3(0f, 0f, 10f));
 	}
 
 	/// <summary>
@@ -94,18 +95,5 @@ public static class RecordsScenes
 		// The last sector of a lap closes on the waypoint before the finish, so one more slot.
 		ia.IdealSectorTimes = new float[WAYS / SECTOR + 1];
 		return ia;
-	}
-
-	static SpriteText Text(GameObject parent, string name)
-	{
-		return Prefabs.Child(parent, name, Vector3.zero).AddComponent<SpriteText>();
-	}
-
-	/// <summary>A UISlider with its knob (a UIButton child).</summary>
-	static UISlider Slider(GameObject parent, string name)
-	{
-		GameObject go = Prefabs.Child(parent, name, Vector3.zero);
-		Prefabs.Child(go, "knob", Vector3.zero).AddComponent<UIButton>();
-		return go.AddComponent<UISlider>();
 	}
 }
