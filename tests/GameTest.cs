@@ -26,6 +26,8 @@ public abstract class GameTest
 	{
 		EngineHost.Reset();
 		Time.timeScale = 6;
+		// As a new start: the menu turns ghost mode off before any race can turn it on
+		MainScript.GhostModeDisable();
 	}
 
 	/// <summary>Loads the scene as the first one and plays one frame.</summary>

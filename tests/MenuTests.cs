@@ -86,7 +86,6 @@ public class MenuTests : GameTest
 		Assert.True(GameObject.Find("GhostModeWarning") == null);
 		Assert.True(MainScript.GhostModeEnabled);
 		Assert.Equal("CHAMPIONSHIP", Panel("PanelManager"));
-		MainScript.GhostModeDisable();
 	}
 
 	[Fact]

@@ -13,7 +13,7 @@ public class RaceTests : GameTest
 		MainScript.MelhoresTempos = new float[30];
 		MainScript.dificuldade = 1;
 		MainScript.cameraSec = 0;
-		MainScript.isQuickPlay = MainScript.isCustomTrack = MainScript.GhostModeEnabled = false;
+		MainScript.isQuickPlay = MainScript.isCustomTrack = false;
 		MainScript.setGrana(0);
 	}
 
