@@ -10,16 +10,6 @@ namespace UnityEngine
 			if (EngineHost.Echo) Console.WriteLine(message == null ? "Null" : message.ToString());
 		}
 
-		public static void LogWarning(object message)
-		{
-			Log(message);
-		}
-
-		public static void LogError(object message)
-		{
-			Log(message);
-		}
-
 		public static void DrawLine(Vector3 start, Vector3 end)
 		{
 		}

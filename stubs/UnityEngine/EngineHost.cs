@@ -749,7 +749,6 @@ namespace UnityEngine
 		/// <summary>Holds the screen (mouse button 0) at height y, in the middle of its width.</summary>
 		public static void Touch(float y)
 		{
-			if (!Input.mouseHeld) Input.mouseDownPending = true;
 			Input.mouseHeld = true;
 			Input.mouse = new Vector3(ScreenWidth / 2f, y, 0f);
 		}

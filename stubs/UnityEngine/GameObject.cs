@@ -47,8 +47,6 @@ namespace UnityEngine
 
 		#region Activation
 
-		public bool activeSelf { get { return activeFlag; } }
-
 		public bool activeInHierarchy
 		{
 			get

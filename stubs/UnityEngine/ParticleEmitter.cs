@@ -3,6 +3,5 @@ namespace UnityEngine
 {
 	public class ParticleEmitter : Component
 	{
-		public bool emit = true;
 	}
 }

@@ -192,8 +192,6 @@ namespace UnityEngine
 			}
 		}
 
-		public int childCount { get { return children.Count; } }
-
 		public int GetChildCount()
 		{
 			return children.Count;
