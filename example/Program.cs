@@ -23,6 +23,12 @@ public static class Program
 	// How many of EngineHost.Requests the last show printed.
 	static int requestsShown;
 
+	// The purchase check stays in force for typed commands: the billing plug-in's answers
+	// (BillingFacadeObject) and the stores' grant methods are not sent, and set does not reach the
+	// classes that hold what was bought.
+	static readonly string[] GrantMethods = { "ProcessItemBought", "ProcessRefund", "TakeItemsBack" };
+	static readonly Type[] PurchaseHolders = { typeof(MainScript), typeof(MenuStore), typeof(EditorStore), typeof(BillingFacadeObject) };
+
 	public static void Main(string[] args)
 	{
 		if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_SERVER")))
@@ -178,6 +184,8 @@ public static class Program
 			.FirstOrDefault(m => m != null);
 		if (receiver == null)
 			return "no " + method + " on " + target.name;
+		if (GrantMethods.Contains(method) || Components(target).Any(c => c is BillingFacadeObject && FindMethod(c.GetType(), method, -1) != null))
+			return "refused: " + method + " answers or grants a purchase (the purchase check)";
 		if (!target.activeInHierarchy)
 			return target.name + " is inactive: nothing sent";
 		if (arg == null)
@@ -213,16 +221,18 @@ public static class Program
 		if (next + 2 >= words.Count) return "usage: set OBJECT COMPONENT FIELD VALUE";
 		Component component = FindComponent(target, words[next]);
 		if (component == null) return target.name + " has no " + words[next];
+		if (PurchaseHolders.Any(t => t.IsInstanceOfType(component))) return "refused: " + component.GetType().Name + " holds purchases";
 		string member = words[next + 1];
 		string text = Rest(words, next + 2);
-		const BindingFlags all = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+		// Instance fields only, as an inspector sets them.
+		const BindingFlags all = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
 		for (Type t = component.GetType(); t != null; t = t.BaseType)
 		{
 			FieldInfo f = t.GetField(member, all | BindingFlags.DeclaredOnly);
 			if (f != null)
 			{
-				f.SetValue(f.IsStatic ? null : component, Convert(f.FieldType, text));
-				return component.GetType().Name + "." + member + " = " + Format(f.GetValue(f.IsStatic ? null : component));
+				f.SetValue(component, Convert(f.FieldType, text));
+				return component.GetType().Name + "." + member + " = " + Format(f.GetValue(component));
 			}
 			PropertyInfo p = t.GetProperty(member, all | BindingFlags.DeclaredOnly);
 			if (p != null && p.CanWrite)

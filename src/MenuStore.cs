@@ -187,6 +187,7 @@ public class MenuStore : MonoBehaviour
                 checkTransaction = false;
                 isRestorePurchasesMode = false;
                 finishedRestorePurchasesRequest = true;
+                errorProblemItunes = true;
                 earnedMessage.Text = "AN ERROR OCCURED WHILE\nPROCESSING YOUR PURCHASE.";
                 panelManager.BringIn("EARNED COINS");
                 return;
@@ -483,6 +484,7 @@ public class MenuStore : MonoBehaviour
                 {
                     TakeItemsBack(reward);
                 }
+                PlayerPrefs.SetInt("grana",(int)MainScript.getGrana());
             }
             
             SendStatistics.send("Refunded_" + GetPackName((int)refundedItem));
@@ -902,6 +904,11 @@ public class MenuStore : MonoBehaviour
         if (!MainScript.Chassi[MainScript.Equipamentos[1]]) {
             MainScript.Equipamentos[1] = 0;
         }
+        PlayerPrefsX.SetBoolArray("Carenagem",MainScript.Carenagem);
+        PlayerPrefsX.SetBoolArray("Chassi",MainScript.Chassi);
+        PlayerPrefsX.SetBoolArray("Motor",MainScript.Motor);
+        PlayerPrefsX.SetBoolArray("Roda",MainScript.Roda);
+        PlayerPrefsX.SetIntArray("Equipamentos",MainScript.Equipamentos);
 
     }
     

@@ -85,7 +85,7 @@ public class StoreTests : GameTest
 		EngineHost.Run(0.2f);
 		Assert.Equal(ERROR, Earned());
 		Send("PreMenu", "BackEarnedCoins");
-		Assert.Equal("COINS OFFER", Panel("PanelManager"));
+		Assert.Equal("FEATURED OFFER", Panel("PanelManager"));
 
 		StartStore("PreMenu");
 		Assert.True(RunUntil(() => Panel("PanelManager") == "FEATURED OFFER"));
@@ -124,6 +124,7 @@ public class StoreTests : GameTest
 		MainScript.setGrana(50000);
 		StoreManager.Refund(MenuStore.GetPackName(1));
 		EngineHost.Frame();
+		MainScript.LoadAllPlayerPrefsVariables();
 		Assert.Equal(20000u, MainScript.getGrana());
 
 		MainScript.Carenagem = new bool[30];
@@ -135,6 +136,8 @@ public class StoreTests : GameTest
 		MainScript.setGrana(1000);
 		StoreManager.Refund(MenuStore.GetPackName(3));
 		EngineHost.Frame();
+		// What was taken back is saved: the same after the saved data are loaded again
+		MainScript.LoadAllPlayerPrefsVariables();
 		Assert.Equal(new[] { true, false, true }, new[] { MainScript.Carenagem[9], MainScript.Carenagem[5], MainScript.Carenagem[3] });
 		Assert.False(MainScript.Roda[5] || MainScript.Motor[1]);
 		Assert.Equal(0, MainScript.Equipamentos[0]);
