@@ -138,7 +138,7 @@ public static class MenuScenes
 		menu.cameraSelec = Radios(options, "Camera", menu, null, "Camera0", "Camera1", "Camera2");
 		for (int i = 0; i < menu.cameraSelec.Length; i++)
 			menu.cameraSelec[i].methodToInvoke = "ChangeCam" + i;
-		menu.botao = Text(options, "ControlLabel", MainScript.controle ? "Wheel" : "Touch");
+		menu.botao = Text(options, "ControlLabel", "Touch");
 		ChangePanel(Obj("BtnCredits", options), "CREDITOS");
 
 		GameObject creditos = Panel(manager, "CREDITOS").gameObject;

@@ -336,12 +336,11 @@ public class MainScript : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Comma-separated key:value text, not real JSON. Coins are written in their stored rotated
-	/// form. Part entries stop at Motor's length, so Chassi and Roda must be at least that long.
+	/// Comma-separated key:value text, not real JSON. Part entries stop at Motor's length, so Chassi and Roda must be at least that long.
 	/// </summary>
 	public static string GetPlayerStateAsJSON()
 	{
-		string coins = "coins:" + grana;
+		string coins = "coins:" + getGrana();
 		string chassis = string.Empty;
 		string motores = string.Empty;
 		string rodas = string.Empty;

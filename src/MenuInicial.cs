@@ -626,14 +626,13 @@ public class MenuInicial : MonoBehaviour {
 	}
 
 	public void Reset () {
-        // These flags are read before anything is written, so the checks reflect what was stored
-        // when Reset was called.
+        // These flags are read before everything is wiped, so the bought unlocks are kept.
         bool editorExtraSet1 = PlayerPrefs.HasKey("editorExtraSet1");
         bool advancedLevelUnlocked = PlayerPrefs.HasKey("UnlockAdvancedLevel");
         bool proLevelUnlocked = PlayerPrefs.HasKey("UnlockProLevel");
+        PlayerPrefs.DeleteAll();
 
-        // Money is written back from MainScript and truncated to int. The scene is then reloaded
-        // so the menu re-reads the prefs.
+        // Money is written back from MainScript and truncated to int.
         PlayerPrefs.SetInt("grana", (int) MainScript.getGrana());
 
         if(editorExtraSet1)
@@ -645,6 +644,8 @@ public class MenuInicial : MonoBehaviour {
         if(proLevelUnlocked)
             PlayerPrefs.SetInt("UnlockProLevel",1);
 
+        // The wiped prefs are read again before the reload, so the menu shows them.
+        MainScript.LoadAllPlayerPrefsVariables();
         Application.LoadLevel(Application.loadedLevel);
     }
 	

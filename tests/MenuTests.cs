@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -44,6 +45,28 @@ public class MenuTests : GameTest
 		bool control = MainScript.controle;
 		Send("MenuInicial", "Control");
 		Assert.Equal(!control, MainScript.controle);
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	[Fact]
+	public void ResetWipesProgressAndSettingsButKeepsCoinsAndBoughtUnlocks()
+	{
+		PlayerPrefs.SetInt("grana", 5000);
+		PlayerPrefs.SetInt("dificuldade", 2);
+		PlayerPrefs.SetInt("UnlockAdvancedLevel", 1);
+		PlayerPrefs.SetInt("editorExtraSet1", 1);
+		PlayerPrefsX.SetIntArray("Colocacoes", Enumerable.Repeat(1, 30).ToArray());
+		PlayerPrefsX.SetFloatArray("MelhoresTempos", Enumerable.Repeat(31.5f, 30).ToArray());
+		PlayerPrefsX.SetIntArray("Equipamentos", new[] { 3 });
+		MainScript.LoadAllPlayerPrefsVariables();
+		Load("Menu");
+		Send("MenuInicial", "Reset");
+		EngineHost.Frame();
+		Assert.True(Radio("Medium").Value);
+		Assert.Equal(new[] { 0, 0, 1, 3 }, new[] { MainScript.Colocacoes[0], MainScript.Equipamentos[0], MainScript.dificuldade, MainScript.oponentes });
+		Assert.Equal(0f, PlayerPrefsX.GetFloatArray("MelhoresTempos")[0]);
+		Assert.Equal(5000u, MainScript.getGrana());
+		Assert.Equal(new[] { 1, 1 }, new[] { PlayerPrefs.GetInt("UnlockAdvancedLevel"), PlayerPrefs.GetInt("editorExtraSet1") });
 		Assert.Empty(EngineHost.Errors);
 	}
 

@@ -20,6 +20,7 @@ public class SavedDataTests : GameTest
 		MainScript.LoadAllPlayerPrefsVariables();
 
 		Assert.Equal(1300u, MainScript.getGrana());
+		Assert.StartsWith("coins:1300,", MainScript.GetPlayerStateAsJSON());
 		Assert.Equal(30, MainScript.Carenagem.Length);
 		Assert.True(MainScript.Carenagem[3]);
 		Assert.Equal(30, PlayerPrefsX.GetBoolArray("Carenagem").Length);

@@ -173,6 +173,7 @@ internal static class Routes
 	private static Reply Redeem( Dictionary<string, string> fields )
 	{
 		string refusal;
+		Console.WriteLine( "[server] redeem: " + Field( fields , "code" ) + ", player state " + Field( fields , "playerState" ) );
 		string product = GameServerState.CheckRedeemCode( Field( fields , "code" ) , out refusal );
 
 		if( product == null )

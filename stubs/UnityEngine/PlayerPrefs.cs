@@ -56,6 +56,14 @@ namespace UnityEngine
 			if (key != null && values.Remove(key)) dirty = true;
 		}
 
+		/// <summary>Every key goes, in memory and (at the end of the frame) in the file.</summary>
+		public static void DeleteAll()
+		{
+			EnsureLoaded();
+			values.Clear();
+			dirty = true;
+		}
+
 		/// <summary>Stand-in only: every key with its value, for the host's prefs command.</summary>
 		public static SortedDictionary<string, object> All()
 		{
