@@ -28,6 +28,26 @@ static class Build
 		return go;
 	}
 
+	/// <summary>
+	/// One lane of an oval of half-lengths rx, rz: ways nextWay waypoints "Way{lane}_{k}" run
+	/// anticlockwise seen from above, each facing along the lane and linked to the next; the first,
+	/// the finish (returned), is the middle of the straight at -z, run toward +x.
+	/// </summary>
+	public static GameObject OvalLane(GameObject parent, int lane, float rx, float rz, int ways)
+	{
+		nextWay[] lista = new nextWay[ways];
+		for (int k = 0; k < ways; k++) {
+			float ang = -Mathf.PI / 2f + 2f * Mathf.PI * k / ways;
+			GameObject way = Child(parent, "Way" + lane + "_" + k, new Vector3(rx * Mathf.Cos(ang), 0f, rz * Mathf.Sin(ang)));
+			way.transform.rotation = Quaternion.Euler(0f, Mathf.Atan2(-rx * Mathf.Sin(ang), rz * Mathf.Cos(ang)) * Mathf.Rad2Deg, 0f);
+			lista[k] = way.AddComponent<nextWay>();
+		}
+		for (int k = 0; k < ways; k++)
+			lista[k].Proximo = lista[(k + 1) % ways].gameObject;
+		lista[0].finish = true;
+		return lista[0].gameObject;
+	}
+
 	/// <summary>A fresh blank material.</summary>
 	public static Material BlankMaterial()
 	{

@@ -107,18 +107,8 @@ public static class RaceScenes
 		GameObject root = new GameObject(trackName);
 		GameObject ways = Obj("Waypoints", root);
 		for (int faixa = 0; faixa < 4; faixa++) {
-			GameObject lane = Obj("Lane" + faixa, ways);
-			float rx = RAIO_X + faixa * FAIXA, rz = RAIO_Z + faixa * FAIXA;
-			nextWay[] lista = new nextWay[WAYS];
-			for (int k = 0; k < WAYS; k++) {
-				float ang = -Mathf.PI / 2f + 2f * Mathf.PI * k / WAYS;
-				Vector3 p = new Vector3(rx * Mathf.Cos(ang), 0f, rz * Mathf.Sin(ang));
-				lista[k] = Child(lane, "Way" + faixa + "_" + k, p).AddComponent<nextWay>();
-			}
-			for (int k = 0; k < WAYS; k++)
-				lista[k].Proximo = lista[(k + 1) % WAYS].gameObject;
-			lista[0].finish = true;
-			pista.largada[faixa] = lista[0].gameObject;
+			float rz = RAIO_Z + faixa * FAIXA;
+			pista.largada[faixa] = OvalLane(Obj("Lane" + faixa, ways), faixa, RAIO_X + faixa * FAIXA, rz, WAYS);
 
 			// The finish is at (0, 0, -rz), where the lane runs toward +x (yaw 90).
 			GameObject spot = Child(root, "Grid" + faixa, new Vector3(-RECUO_GRID, 0f, -rz));

@@ -45,22 +45,8 @@ public static class RecordsScenes
 	public static void BuildIACar()
 	{
 		GameObject[] largada = new GameObject[4];
-		for (int faixa = 0; faixa < 4; faixa++) {
-			float rx = RAIO_X + faixa * FAIXA, rz = RAIO_Z + faixa * FAIXA;
-			nextWay[] lista = new nextWay[WAYS];
-			for (int k = 0; k < WAYS; k++) {
-				float ang = -Mathf.PI / 2f + 2f * Mathf.PI * k / WAYS;
-				GameObject way = new GameObject("Way" + faixa + "_" + k);
-				way.transform.position = new Vector3(rx * Mathf.Cos(ang), 0f, rz * Mathf.Sin(ang));
-				// Facing along the lane (anticlockwise seen from above).
-				way.transform.rotation = Quaternion.Euler(0f, Mathf.Atan2(-rx * Mathf.Sin(ang), rz * Mathf.Cos(ang)) * Mathf.Rad2Deg, 0f);
-				lista[k] = way.AddComponent<nextWay>();
-			}
-			for (int k = 0; k < WAYS; k++)
-				lista[k].Proximo = lista[(k + 1) % WAYS].gameObject;
-			lista[0].finish = true;
-			largada[faixa] = lista[0].gameObject;
-		}
+		for (int faixa = 0; faixa < 4; faixa++)
+			largada[faixa] = OvalLane(null, faixa, RAIO_X + faixa * FAIXA, RAIO_Z + faixa * FAIXA, WAYS);
 
 		IACar ia = AICar("CarroIA", new Vector3(-20f, 0f, -RAIO_Z), largada);
 		IACar player = AICar("CarroPlayer", new Vector3(-20f, 0f, -RAIO_Z - 3 * FAIXA), largada);

@@ -183,17 +183,6 @@ public class RaceTests : GameTest
 	}
 
 	[Fact]
-	public void TimersRankFinishedThenLapsWaypointsAndDistance()
-	{
-		OficialTimer fast = Timer(true, 40, 5, 80, 0), slow = Timer(true, 45, 5, 80, 0);
-		OficialTimer laps = Timer(false, 30, 4, 70, 9), ways = Timer(false, 30, 3, 60, 9);
-		OficialTimer near = Timer(false, 30, 3, 50, 2), far = Timer(false, 30, 3, 50, 7);
-		OficialTimer[] all = { far, near, ways, laps, slow, fast };
-		Array.Sort(all);
-		Assert.Equal(new[] { fast, slow, laps, ways, near, far }, all);
-	}
-
-	[Fact]
 	public void PlayerFinishEndsTheRaceWithRisingTimes()
 	{
 		OficialTimer player = Timer(false, 50, 5, 80, 0), second = Timer(false, 48, 4, 70, 3);

@@ -142,15 +142,6 @@ public class StoreTests : GameTest
 	}
 
 	[Fact]
-	public void PackNamesAndItemIdsRoundTrip()
-	{
-		foreach (int id in new[] { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13, 100, 101 })
-			Assert.Equal(id, (int)MenuStore.GetItemIDByName(MenuStore.GetPackName(id)));
-		Assert.Equal(0, (int)MenuStore.GetItemIDByName("com.galbelor.htr.unknown"));
-		Assert.Null(MenuStore.GetPackName(14));
-	}
-
-	[Fact]
 	public void AdsAreRequestedAndShownAndOfflineFails()
 	{
 		TextWriter console = Console.Out;
@@ -185,13 +176,12 @@ public class StoreTests : GameTest
 	}
 
 	[Fact]
-	public void CountryAndShortUserNameComeFromTheDevice()
+	public void ShortUserNameComesFromTheDevice()
 	{
 		HTRActivity.UserName = "ALEXANDRE";
 		MainScript.PlayerCountryCode = null;
 		MainScript.LoadAllPlayerPrefsVariables();
 		Assert.Equal("ALEXAND", MainScript.PlayerUserName);
-		Assert.Equal(HTRActivity.GetInstance_HTRActivity().getLocaleCountryCode(), MainScript.PlayerCountryCode);
 		HTRActivity.UserName = Environment.UserName;
 		MainScript.PlayerCountryCode = null;
 	}

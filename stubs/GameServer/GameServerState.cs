@@ -36,7 +36,6 @@ internal static class GameServerState
 	{
 		public string product;
 		public bool used;
-		public string email;
 	}
 
 	#endregion
@@ -309,7 +308,7 @@ internal static class GameServerState
 	/// <summary>
 	/// Marks the code used, so it pays once; false with the refusal's message otherwise.
 	/// </summary>
-	public static bool UseRedeemCode( string code , string email , out string refusal )
+	public static bool UseRedeemCode( string code , out string refusal )
 	{
 		lock( _lock )
 		{
@@ -320,7 +319,6 @@ internal static class GameServerState
 
 			RedeemCodeEntry entry = _redeemCodes[code];
 			entry.used = true;
-			entry.email = email;
 			return true;
 		}
 	}

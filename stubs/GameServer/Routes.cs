@@ -189,7 +189,7 @@ internal static class Routes
 	private static Reply RedeemDone( Dictionary<string, string> fields )
 	{
 		string refusal;
-		if( !GameServerState.UseRedeemCode( Field( fields , "code" ) , Field( fields , "email" ) , out refusal ) )
+		if( !GameServerState.UseRedeemCode( Field( fields , "code" ) , out refusal ) )
 		{
 			return Error( 1 , refusal );
 		}

@@ -41,11 +41,6 @@ namespace UnityEngine
 			return result == null ? default(T) : (T)result;
 		}
 
-		public void Call(string methodName, params object[] args)
-		{
-			Invoke(target.GetType(), target, methodName, args);
-		}
-
 		public T Call<T>(string methodName, params object[] args)
 		{
 			return As<T>(Invoke(target.GetType(), target, methodName, args));

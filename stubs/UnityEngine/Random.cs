@@ -17,7 +17,5 @@ namespace UnityEngine
 		{
 			return min + (float)generator.NextDouble() * (max - min);
 		}
-
-		public static float value { get { return (float)generator.NextDouble(); } }
 	}
 }

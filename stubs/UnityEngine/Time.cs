@@ -31,8 +31,6 @@ namespace UnityEngine
 			set { scale = value < 0f ? 0f : value; }
 		}
 
-		public static float time { get { return gameTime; } }
-
 		public static float realtimeSinceStartup { get { return realTime; } }
 
 		public static float timeSinceLevelLoad { get { return gameTime - levelLoadTime; } }

@@ -106,11 +106,6 @@ namespace UnityEngine
 			return new Vector3(Divide(q.x, localScl.x), Divide(q.y, localScl.y), Divide(q.z, localScl.z));
 		}
 
-		internal Vector3 InverseTransformDirection(Vector3 d)
-		{
-			return Quaternion.Inverse(rotation) * d;
-		}
-
 		private static float Divide(float a, float b)
 		{
 			return b == 0f ? 0f : a / b;
