@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 6, 1 (buying), 18 (store), 9 and the device's country and name: the store
+/// <summary>Jobs 6, 1 (buying), 18 (store), 9 and the device's user name: the store
 /// through the billing stand-in, which pays only when the test says so (StoreManager.PayNext).</summary>
 public class StoreTests : GameTest
 {
