@@ -55,8 +55,8 @@ public class GalbeLorBanner : MonoBehaviour
 
     private void OnGUI()
     {
-		// Nothing is drawn until the banner request has finished.
-		if (!manager.IsDone ()) {
+		// Nothing is drawn while hidden or until the banner request has finished.
+		if (!show || !manager.IsDone ()) {
 			return;
 		}
 		if (MainScript.ForceShowFeaturedBanner) {
@@ -244,9 +244,6 @@ public class GalbeLorBanner : MonoBehaviour
                         featuredBannerMeshRenderer.material.mainTexture = bannerInfo.image;
                         featuredBannerPanel.gameObject.SetActiveRecursively(true);
                         lastIdxFeatureBanner = indexFeatured;
-                        // Points idxBanner at the featured banner so OpenFeaturedBanner opens that
-                        // banner's link.
-                        idxBanner = indexFeatured;
 
                     }
                 }
@@ -263,7 +260,7 @@ public class GalbeLorBanner : MonoBehaviour
 
     public void OpenFeaturedBanner()
     {
-        BannerInfo bannerInfo = (BannerInfo)_bannersFromServer[idxBanner];
+        BannerInfo bannerInfo = (BannerInfo)_bannersFromServer[lastIdxFeatureBanner];
         if (bannerInfo != null)
             Application.OpenURL(bannerInfo.link);
 

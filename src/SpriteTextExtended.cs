@@ -10,7 +10,7 @@ public class SpriteTextExtended : SpriteText {
 	
 	// Update is called once per frame
 	void Update () {
-		// The four ranges run back to back: 0-219, 219-435, 435-614 and 614-829. Editing the text
+		// The four ranges run back to back: 0-219, 219-435, 435-614 and 614 to the end. Editing the text
 		// means recomputing them, or Substring throws. Any page outside 0-3 leaves the text as it
 		// is.
 		switch(page)
@@ -25,7 +25,7 @@ public class SpriteTextExtended : SpriteText {
 				this.Text = TextComplete.Substring(435,179);
 				break;
 			case 3:
-				this.Text = TextComplete.Substring(614,215);
+				this.Text = TextComplete.Substring(614);
 				break;	
 		
 		}

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -59,12 +60,25 @@ public class ServerJobsTests : GameTest
 	[Fact]
 	public void ContestSignUpThenTrackUpdateApplied()
 	{
+		// with no contest running in the server's data, none is offered
+		string contest = Path.Combine(AppContext.BaseDirectory, "data", "contest.json");
+		string running = File.ReadAllText(contest);
+		File.WriteAllText(contest, "{ \"running\": false }");
+		try
+		{
+			Load("Menu");
+			Assert.False(RunUntil(() => Panel("PanelManager") == "MESSAGE_SHARE_TRACK_CONTEST", 2));
+		}
+		finally { File.WriteAllText(contest, running); }
+
 		Load("Menu");
 		MenuInicial menu = GameObject.Find("MenuInicial").GetComponent<MenuInicial>();
 		Assert.True(RunUntil(() => Panel("PanelManager") == "MESSAGE_SHARE_TRACK_CONTEST"));
 		Send("MenuInicial", "ShowRulesShareTrackPromotion");
 		for (int i = 0; i < 3; i++) Send("MenuInicial", "NextPage");
 		Assert.Equal("4/4", menu.lblNumberPages.Text);
+		EngineHost.Frame();
+		Assert.EndsWith("We wish the best of luck to everyone!", menu.messageRules.Text);
 
 		menu.txtEmail.Text = "not-an-email";
 		Send("MenuInicial", "ShareTrackContestRules");
@@ -137,7 +151,6 @@ public class ServerJobsTests : GameTest
 		PlayerPrefs.SetInt(MainScript.KEY_WARNING_MESSAGE_PROMOTION, 2);
 		Load("Menu");
 		GalbeLorBanner banner = GameObject.Find("FeaturedBanner(Clone)").GetComponent<GalbeLorBanner>();
-		banner.nextTimeShowFeaturedBanner = 20; // an inspector value: after the first rotation
 		// pace the frames until every image is in, well before the 15 s go by
 		FieldInfo list = typeof(GalbeLorBanner).GetField("_bannersFromServer", BindingFlags.NonPublic | BindingFlags.Instance);
 		Assert.True(RunUntil(() => { Thread.Sleep(20); return list.GetValue(banner) is ArrayList l && l.Cast<BannerInfo>().All(b => b.image != null); }));
@@ -148,13 +161,17 @@ public class ServerJobsTests : GameTest
 		EngineHost.Frame();
 		Assert.Contains("OpenURL http://www.games-portal.example/games/banner/link1.html", EngineHost.Requests);
 
-		Assert.True(RunUntil(() => GUI.LastButtons.Any(b => b.Contains("banner2.png"))));
-		Assert.True(Time.realtimeSinceStartup >= 15);
 		Assert.True(RunUntil(() => banner.featuredBannerPanel.gameObject.active));
+		Assert.True(Time.realtimeSinceStartup >= 15);
 		Assert.Contains("featured1.png", banner.featuredBannerMeshRenderer.material.mainTexture.name);
 		Send("FeaturedBanner(Clone)", "OpenFeaturedBanner");
 		Assert.Contains("OpenURL http://www.games-portal.example/games/banner/featured1.html", EngineHost.Requests);
 		Assert.False(banner.featuredBannerPanel.gameObject.active);
+		// the strip goes on to banner 2, and shows nothing off the MENU panel
+		Assert.True(RunUntil(() => GUI.LastButtons.Any(b => b.Contains("banner2.png"))));
+		Send("BtnOptions", "OnPress");
+		EngineHost.Frame();
+		Assert.Empty(GUI.LastButtons);
 		Assert.True(RunUntil(() => Logged("Click_Banner Banner 1") == logged + 1));
 		Assert.Empty(EngineHost.Errors);
 	}

@@ -42,7 +42,7 @@ internal static class Routes
 			case SPECIAL_OFFERS: return SpecialOffers( );
 			case SHARE_TRACK: return ShareTrack( fields );
 			case CHECK_TRACK_VERSIONS: return CheckTrackVersions( fields );
-			case CHECK_TRACK_CONTEST: return Ok( );
+			case CHECK_TRACK_CONTEST: return CheckTrackContest( );
 			case CONTEST_RULES: return ContestRules( fields );
 			case REDEEM: return Redeem( fields );
 			case REDEEM_DONE: return RedeemDone( fields );
@@ -156,6 +156,17 @@ internal static class Routes
 		reply["totalTracks"] = newer.Count.ToString( );
 		reply["arrTrackInfo"] = tracks;
 		return Reply.Json( reply.ToJsonString( ) );
+	}
+
+	private static Reply CheckTrackContest( )
+	{
+		// whether a contest runs is the data file's; with none the answer is a refusal
+		if( !(bool)GameServerState.LoadDataFile( "contest.json" )["running"] )
+		{
+			return Error( 1 , "No contest running" );
+		}
+
+		return Ok( );
 	}
 
 	private static Reply ContestRules( Dictionary<string, string> fields )
