@@ -82,6 +82,7 @@ public static class RaceScenes
 		inet.OficialT = new OficialTimer[4];
 		inet.Servercontroler = serverControl;
 		inet.Beep = Add<AudioSource>("Beep", control);
+		inet.passby = 3;	// as in the single race
 		inet.HUD = hud;
 		inet.Cam = cam;
 		control.AddComponent<PositionControl>();

@@ -61,12 +61,14 @@ public class CommonData : MonoBehaviour, IComparable
 
 	/// <summary>
 	/// A negative result puts this racer ahead: finished racers first by lower TotalTime, then
-	/// higher Lap, more waypoints passed, smaller distance to the next waypoint.
+	/// higher Lap, more waypoints passed, smaller distance to the next waypoint. PositionControl's
+	/// filler for an empty slot (Lap -1) ranks last.
 	/// </summary>
 	public int CompareTo (object obj)
 	{
 		if (obj == null) return -1;
 		CommonData compared = (CommonData)obj;
+		if ((Lap < 0) != (compared.Lap < 0)) return Lap < 0 ? 1 : -1;
 		if (finish) {
 			if (!compared.finish) return -1;
 			if (compared.TotalTime > TotalTime) return -1;

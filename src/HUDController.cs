@@ -314,7 +314,7 @@ public class HUDController : MonoBehaviour {
 				ghostMoedasGanhasMelhorTempo.Text = winExtra.ToString();
 				ghostMoedasGanhasTotal.Text = (coinsByPosition+ coinsRecord + winExtra).ToString();
 				MainScript.addToGrana ((uint)(coinsRecord + coinsByPosition + winExtra));
-				if(coinsRecord == 0 && coinsByPosition == 0){
+				if(coinsRecord == 0 && coinsByPosition == 0 && winExtra == 0){
 					ghostMoedasGanhasTotal.transform.parent.gameObject.SetActiveRecursively(false);
 				}
 			}

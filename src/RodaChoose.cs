@@ -11,7 +11,7 @@ public class RodaChoose : MonoBehaviour
 	void Start ()
 	{
 		GameObject refe = null;
-		// Only the player's car uses its chosen tyre, 0 to 4. All other cars get roda1.
+		// Only the player's car uses its chosen tyre, 0 to 6. All other cars get roda1.
 		if(acelerae && acelerae.player){
 			switch (acelerae.pneuR)	{
 			case 0: 
@@ -28,6 +28,12 @@ public class RodaChoose : MonoBehaviour
 				break;
 			case 4:
 				refe = (GameObject)Resources.Load("roda5");
+				break;
+			case 5:
+				refe = (GameObject)Resources.Load("roda6");
+				break;
+			case 6:
+				refe = (GameObject)Resources.Load("roda7");
 				break;
 			}
 		} else {

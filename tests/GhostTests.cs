@@ -70,6 +70,10 @@ public class GhostTests : GameTest
 		EngineHost.Run(1);
 		Assert.NotEqual(paused, ghost.transform.position);
 
+		// A best lap and a first place already stored: only the ghost bonus is earned, and shown
+		MainScript.MelhoresTempos[5] = 1f;
+		MainScript.Colocacoes[5] = 1;
+		uint coins = MainScript.getGrana();
 		Assert.True(RunUntil(() => Inst.Finished));
 		EngineHost.Frame();
 		Assert.True(ghost == null);
@@ -77,6 +81,8 @@ public class GhostTests : GameTest
 		Assert.Equal("TELA PODIUM", Panel("UIPanelManager"));
 		Assert.True(Hud.ghostMoedasPanelInfo.activeInHierarchy);
 		Assert.Equal("500", Hud.ghostMoedasGanhasMelhorTempo.Text);
+		Assert.True(Hud.ghostMoedasGanhasTotal.gameObject.activeInHierarchy);
+		Assert.Equal(coins + 500, MainScript.getGrana());
 		Assert.Empty(EngineHost.Errors);
 
 		// Without a server answer the race runs without a ghost.

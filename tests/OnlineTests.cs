@@ -30,6 +30,7 @@ public class OnlineTests : GameTest
 		for (int i = 0; i < 600 && mine.Lap < 3; i++) EngineHost.Frame();
 		EngineHost.Frame();
 		Assert.Equal("3", GameObject.Find("Lap").GetComponent<SpriteText>().Text);
+		Assert.Equal(1, mine.position);
 		for (int i = 0; i < 900 && !inet.Finished; i++) EngineHost.Frame();
 		EngineHost.Frame();
 
@@ -69,8 +70,9 @@ public class OnlineTests : GameTest
 		}
 		Array.Sort(timers);
 		Array.Sort(datas);
-		string[] expected = { "car2", "car0", "car6", "car5", "car4", "car3", "car1" };
-		Assert.Equal(expected, timers.Select(t => t.name));
-		Assert.Equal(expected, datas.Select(d => d.off.name));
+		string[] expected = { "car2", "car0", "car5", "car4", "car3", "car1" };
+		Assert.Equal(expected, timers.Where(t => t.name != "car6").Select(t => t.name));
+		// the filler ranks behind every racer
+		Assert.Equal(expected.Append("car6"), datas.Select(d => d.off.name));
 	}
 }

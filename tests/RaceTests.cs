@@ -145,7 +145,7 @@ public class RaceTests : GameTest
 	{
 		Load("Pista00");
 		acelera car = Hud.Playercar;
-		car.pneuR = 2;
+		car.pneuR = 6;
 		RodaChoose roda = new GameObject("Roda").AddComponent<RodaChoose>();
 		roda.acelerae = car;
 		Alinhamentoderoda aro = new GameObject("Aro").AddComponent<Alinhamentoderoda>();
@@ -159,7 +159,7 @@ public class RaceTests : GameTest
 		new GameObject("Some").AddComponent<TimeDestroy>().TimeToDestroy = 1f;
 		EngineHost.Run(0.3f);
 
-		Assert.Equal("roda3(Clone)", roda.transform.GetChild(0).name);
+		Assert.Equal("roda7(Clone)", roda.transform.GetChild(0).name);
 		Vector3 wheel = car.ColiderRodas[2].transform.position;
 		Assert.Equal(0.8f, aro.Malha.transform.position.y, 3);
 		Assert.Equal(wheel.z, aro.Malha.transform.position.z, 3);
