@@ -24,6 +24,10 @@ public static class EditorScenes
 
 	const int FINISH_PIECE = 10;
 
+	/// <summary>The four lanes' offsets across a piece (lane 0 on the left), and waypoints per lane on a piece.</summary>
+	static readonly float[] laneOffset = { -3.75f, -1.25f, 1.25f, 3.75f };
+	const int PIECE_WAYS = 4;
+
 	/// <summary>Room for the pieces of one preview (PlayerTrackLoad.pecascolocadas).</summary>
 	const int MAX_PIECES = 200;
 
@@ -46,30 +50,51 @@ public static class EditorScenes
 	}
 
 	/// <summary>
-	/// One piece asset: a blank model with its "locator1" joint (and "joint2" on piece 10).
+	/// One piece asset: a blank model with its "locator1" joint (and "joint2" on piece 10) and its
+	/// lanes for the race (PistaPlayerEd): "Lane0".."Lane3", each with PIECE_WAYS nextWay waypoints
+	/// from the piece's start on, on a curve each at its own radius.
 	/// </summary>
 	static GameObject BuildPiece(int id)
 	{
 		GameObject piece = Model("peca" + id);
 		float turn = pieceTurn[id];
-		float size = pieceSize[id];
-		Vector3 end = new Vector3(0, 0, size);
-		if (turn != 0)
-		{
-			float angle = Mathf.Abs(turn) * Mathf.Deg2Rad;
-			end = new Vector3(Mathf.Sign(turn) * size * (1 - Mathf.Cos(angle)), 0, size * Mathf.Sin(angle));
-		}
-		GameObject locator = Child(piece, "locator1", end);
+		GameObject locator = Child(piece, "locator1", Along(id, 1));
 		locator.transform.localRotation = Quaternion.Euler(0, turn, 0);
 		if (id == FINISH_PIECE)
 		{
 			Model("joint2", piece);
 		}
+		// The closing piece has none: from the piece before it, the lanes run straight on to the
+		// finish, the first piece's first waypoints (its end meets the first piece, or lies over it).
+		int ways = id == FINISH_PIECE ? 0 : PIECE_WAYS;
+		for (int faixa = 0; faixa < 4; faixa++)
+		{
+			GameObject lane = Obj("Lane" + faixa, piece);
+			for (int k = 0; k < ways; k++)
+			{
+				float t = (float)k / PIECE_WAYS;
+				Vector3 across = Quaternion.Euler(0, turn * t, 0) * new Vector3(laneOffset[faixa], 0, 0);
+				Child(lane, "Way" + faixa + "_" + k, Along(id, t) + across).AddComponent<nextWay>();
+			}
+		}
 		return piece;
 	}
 
-	/// <summary>The piece assets, by piece number (PlayerTrackLoad.pecas).</summary>
-	static GameObject[] Pieces()
+	/// <summary>The point of the piece's middle line at that fraction (0 to 1) of its length.</summary>
+	static Vector3 Along(int id, float t)
+	{
+		float turn = pieceTurn[id];
+		float size = pieceSize[id];
+		if (turn == 0)
+		{
+			return new Vector3(0, 0, size * t);
+		}
+		float angle = Mathf.Abs(turn) * t * Mathf.Deg2Rad;
+		return new Vector3(Mathf.Sign(turn) * size * (1 - Mathf.Cos(angle)), 0, size * Mathf.Sin(angle));
+	}
+
+	/// <summary>The piece assets, by piece number (PlayerTrackLoad.pecas, PistaPlayerEd.pecas).</summary>
+	public static GameObject[] Pieces()
 	{
 		GameObject[] pecas = new GameObject[pieceTurn.Length];
 		for (int i = 0; i < pecas.Length; i++)

@@ -5,7 +5,8 @@ using static Build;
 /// The race scenes: Pista00..Pista19 and PistaPlayer (a single race, Instanciador) and Multiplayer
 /// (the online race, InstanciadorNetwork + ServerControl). Each is a plain oval of four lanes of
 /// waypoints on the ground (y = 0), the grid behind the finish line, the podium spots, the camera
-/// and the race HUD with its panels. Blank art.
+/// and the race HUD with its panels; PistaPlayer's lanes are those of the custom track's pieces.
+/// Blank art.
 /// </summary>
 public static class RaceScenes
 {
@@ -34,30 +35,44 @@ public static class RaceScenes
 	public static void BuildRace(string trackName)
 	{
 		Pista pista = BuildTrack(trackName);
+		Instanciador inst = BuildInstanciador();
+		inst.posicoes = pista.grid;
+		inst.Waypoints = pista.largada;
+	}
+
+	/// <summary>
+	/// The race on the custom track chosen in TrackselectionPlayer: the same race as BuildRace, on
+	/// the lanes of the design's pieces, which PistaPlayerEd lays from the piece assets and hands
+	/// Instanciador (its lanes and grid).
+	/// </summary>
+	public static void BuildPistaPlayer()
+	{
+		Podium();
+		PistaPlayerEd pista = Add<PistaPlayerEd>("PistaPlayerEd");
+		pista.pecas = EditorScenes.Pieces();
+		pista.instanciador = BuildInstanciador();
+	}
+
+	/// <summary>
+	/// The camera, the HUD and the race's Instanciador (with PositionControl), all but the track's
+	/// lanes and grid (Waypoints, posicoes).
+	/// </summary>
+	static Instanciador BuildInstanciador()
+	{
 		FolowCar cam = BuildCamera();
 		HUDController hud = BuildHud(cam);
 
 		GameObject control = new GameObject("Instanciador");
 		Instanciador inst = control.AddComponent<Instanciador>();
 		inst.carros = Cars();
-		inst.posicoes = pista.grid;
 		inst.ingamecars = new GameObject[4];
-		inst.Waypoints = pista.largada;
 		inst.OficialT = new OficialTimer[4];
 		inst.Beep = Add<AudioSource>("Beep", control);
 		inst.passby = 3;	// beeps at 3, 2, 1, then the start beep at 0
 		inst.HUD = hud;
 		inst.Cam = cam;
 		control.AddComponent<PositionControl>();
-	}
-
-	/// <summary>
-	/// The race on the custom track chosen in TrackselectionPlayer (PistaPlayerEd): the same race as
-	/// BuildRace; its pieces are blank art, so the lanes are the plain oval.
-	/// </summary>
-	public static void BuildPistaPlayer()
-	{
-		BuildRace("PistaPlayer");
+		return inst;
 	}
 
 	/// <summary>
@@ -126,14 +141,19 @@ public static class RaceScenes
 			pista.grid[faixa] = spot;
 		}
 
-		// Podium in the infield, facing the straight (-z); Instanciador finds them by name.
+		Podium();
+		return pista;
+	}
+
+	/// <summary>Podium in the infield, facing the straight (-z); Instanciador finds them by name.</summary>
+	static void Podium()
+	{
 		string[] podio = { "First", "Second", "Tird", "Forth" };
 		for (int i = 0; i < 4; i++) {
 			GameObject spot = new GameObject(podio[i]);
 			spot.transform.position = new Vector3(-4.5f + 3f * i, i == 0 ? 1f : 0.5f, -RAIO_Z / 2f);
 			spot.transform.rotation = Quaternion.Euler(0f, 180f, 0f);
 		}
-		return pista;
 	}
 
 	/// <summary>The 20 car assets, by car id.</summary>

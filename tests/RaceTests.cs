@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -140,6 +141,31 @@ public class RaceTests : GameTest
 		Assert.Empty(EngineHost.Errors);
 	}
 
+	/// <summary>A custom track's design: a straight, two right turns, a straight, two right turns, the closing piece.</summary>
+	static readonly int[] DESIGN = { 7, 3, 3, 7, 3, 3, 10 };
+
+	[Fact]
+	public void CustomTrackRaceDrivesTheDesignsPieces()
+	{
+		PistaPlayerEd.pistaPlayerVec = DESIGN;
+		Load("PistaPlayer");
+		Assert.True(RunUntil(() => Inst.Started));
+		EngineHost.Touch(300);
+		WayFolow guia = Hud.Playercar.GetComponent<WayFolow>();
+		HashSet<Transform> pecas = new HashSet<Transform>();
+		float maxX = 0f;
+		Assert.True(RunUntil(() => {
+			pecas.Add(guia.WayPoint.transform.parent.parent);
+			maxX = Mathf.Max(maxX, guia.transform.position.x);
+			return Hud.Playercar.voltas == 3;
+		}));
+		// Every piece but the closing one, which has no waypoints; the far side of the turns is at x 20.
+		Assert.Equal(6, pecas.Count);
+		Assert.All(pecas, p => Assert.StartsWith("peca", p.name));
+		Assert.InRange(maxX, 16f, 24f);
+		Assert.Empty(EngineHost.Errors);
+	}
+
 	[Fact]
 	public void WheelAndSmallComponentsOnACar()
 	{
@@ -249,6 +275,7 @@ public class RaceTests : GameTest
 		MainScript.isCustomTrack = true;
 		PistaPlayerEd.customTrackInfo = new CustomTrackInfo();
 		PistaPlayerEd.customTrackInfo.TrackID = 7;
+		PistaPlayerEd.pistaPlayerVec = DESIGN;
 		Finish("PistaPlayer", 3, 3f);
 		Assert.Equal(100u, MainScript.getGrana());
 		Assert.Equal(3f, new CustomTrackInfo(PlayerPrefsX.GetStringArray("trackInfo_7")).BestLap);
