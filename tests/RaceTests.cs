@@ -156,7 +156,7 @@ public class RaceTests : GameTest
 		float maxX = 0f;
 		Assert.True(RunUntil(() => {
 			pecas.Add(guia.WayPoint.transform.parent.parent);
-			maxX = Mathf.Max(maxX, guia.transform.position.x);
+			maxX = Math.Max(maxX, guia.transform.position.x);
 			return Hud.Playercar.voltas == 3;
 		}));
 		// Every piece but the closing one, which has no waypoints; the far side of the turns is at x 20.
