@@ -164,10 +164,11 @@ private bool umavez = true;
 							lapcomplete = true;
 							WayspassedLap = 0;
 							if(IdealSectorTimes[indexsector] > CurrentsectorTime || IdealSectorTimes[indexsector] == 0){
-								for(int k = 0; k < Currentsector.Length; k++){
+								// Only the waypoints of the sector filled so far are kept.
+								for(int k = 0; k < acumulaway; k++){
 									
-										IdealLap[k*indexsector] = Currentsector[k];
-										IdealLapAcell[k*indexsector] = CurrentsectorAcell[k];
+										IdealLap[indexsector*Currentsector.Length + k] = Currentsector[k];
+										IdealLapAcell[indexsector*Currentsector.Length + k] = CurrentsectorAcell[k];
 										
 								}
 								niveldaia ++;
@@ -198,8 +199,8 @@ private bool umavez = true;
 							IdealSectorTimes[indexsector] = CurrentsectorTime;
 							for(int k = 0; k < Currentsector.Length; k++){
 									
-										IdealLap[k*indexsector] = Currentsector[k];
-										IdealLapAcell[k*indexsector] = CurrentsectorAcell[k];
+										IdealLap[indexsector*Currentsector.Length + k] = Currentsector[k];
+										IdealLapAcell[indexsector*Currentsector.Length + k] = CurrentsectorAcell[k];
 								}
 						}
 						CurrentsectorTime = 0;

@@ -619,6 +619,8 @@ public class PlayerTrackLoad : MonoBehaviour
         {
             MessageRequest.Text = "AN ERROR OCCURRED WHILE CONNECTING. PLEASE TRY AGAIN LATER.";
             this.BotaoOK.SetActiveRecursively(true);
+            // A failure ends the contest sign-up.
+            shareTrackContest = PlayerTrackLoad.SMShareTrackContest.NONE;
         }
     }
 

@@ -63,8 +63,8 @@ public class TestaTrack : MonoBehaviour {
 		mainCam.cullingMask =  -1;
 		testTrackCam.gameObject.SetActiveRecursively(false);
 
-		// The shadow is found by its clone name and destroyed along with the car.
-		sombra = GameObject.Find("Sombra(Clone)");
+		// The car's own shadow (acelera.sombra) is destroyed along with the car.
+		sombra = carro.GetComponent<acelera>().sombra;
 
 		Destroy (carro);
 

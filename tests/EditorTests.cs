@@ -94,16 +94,10 @@ public class EditorTests : GameTest
 		SaveTracks("MINE", SQUARE);
 		PlayerTrackLoad load = LoadTracks();
 
-		// Declined, the server unreachable: the error
+		// Accepted offline: rules pages, an e-mail, and the sign-up fails
 		EngineHost.Online = false;
 		Send("PlayerTrackLoad", "Share");
 		Assert.Equal("MESSAGE_SHARE_TRACK_CONTEST", Panel("PanelManager"));
-		Send("PlayerTrackLoad", "DontWantParticipateShareTrackPromotion");
-		Assert.True(RunUntil(() => Text("MessageRequest").StartsWith("AN ERROR OCCURRED")));
-		EngineHost.Online = true;
-
-		// Accepted: rules pages, an e-mail, then the share (SAVE)
-		Send("PlayerTrackLoad", "Share");
 		Send("PlayerTrackLoad", "ShowRulesShareTrackPromotion");
 		Assert.Equal("1/4", Text("LblNumberPages"));
 		for (int i = 0; i < 3; i++)
@@ -114,22 +108,41 @@ public class EditorTests : GameTest
 		Assert.Equal("INVALID EMAIL\nPLEASE TRY AGAIN!", Text("MessageRequest"));
 		load.txtEmail.Text = "ana@example.com";
 		Send("PlayerTrackLoad", "ShareTrackContestRules");
+		Assert.True(RunUntil(() => Text("MessageRequest").StartsWith("AN ERROR OCCURRED")));
+		EngineHost.Online = true;
+
+		// Then declined: the track is shared once (SAVE), no e-mail kept
+		Send("PlayerTrackLoad", "Share");
+		Send("PlayerTrackLoad", "DontWantParticipateShareTrackPromotion");
 		Assert.True(RunUntil(() => Text("MessageRequest") == "CONGRATULATIONS! YOUR TRACK IS NOW SHARED!"));
+		EngineHost.Run(0.5f);
+		Assert.Single(EngineHost.Requests, r => r.EndsWith("/share_track.php"));
+		Assert.False(PlayerPrefs.HasKey(MainScript.KEY_PLAYER_EMAIL));
 		CustomTrackInfo saved = new CustomTrackInfo(PlayerPrefsX.GetStringArray("MINE_trackInfo"));
 		Assert.True(saved.IsShared && saved.TrackID > 0);
 		Assert.Equal(1, saved.TrackVersion);
-		Assert.Equal("ana@example.com", PlayerPrefs.GetString(MainScript.KEY_PLAYER_EMAIL));
 
-		// Changed since (shared flag off, id kept) and the offer declined before: no third offer, UPDATE
+		// Changed since (shared flag off, id kept): no third offer, UPDATE
 		saved.IsShared = false;
 		PlayerPrefsX.SetStringArray("MINE_trackInfo", saved.ToStringArray());
-		PlayerPrefs.SetInt(MainScript.KEY_WARNING_MESSAGE_PROMOTION, 2);
 		LoadTracks();
 		Send("PlayerTrackLoad", "Share");
 		Assert.True(RunUntil(() => Text("MessageRequest") == "CONGRATULATIONS! YOUR TRACK IS NOW SHARED!"));
+		Assert.Equal(2, new CustomTrackInfo(PlayerPrefsX.GetStringArray("MINE_trackInfo")).TrackVersion);
+
+		// A new start offers it again: accepted online, the e-mail is kept and the track updated
+		typeof(PlayerTrackLoad).GetField("numberTimesShowMessage", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
+		PlayerPrefsX.SetStringArray("MINE_trackInfo", saved.ToStringArray());
+		load = LoadTracks();
+		Send("PlayerTrackLoad", "Share");
+		Send("PlayerTrackLoad", "ShowRulesShareTrackPromotion");
+		load.txtEmail.Text = "ana@example.com";
+		Send("PlayerTrackLoad", "ShareTrackContestRules");
+		Assert.True(RunUntil(() => PlayerPrefs.GetInt(MainScript.KEY_WARNING_MESSAGE_PROMOTION) == 1));
+		Assert.Equal("ana@example.com", PlayerPrefs.GetString(MainScript.KEY_PLAYER_EMAIL));
 		CustomTrackInfo updated = new CustomTrackInfo(PlayerPrefsX.GetStringArray("MINE_trackInfo"));
 		Assert.Equal(saved.TrackID, updated.TrackID);
-		Assert.Equal(2, updated.TrackVersion);
+		Assert.Equal(3, updated.TrackVersion);
 
 		// Shared: Share opens its details
 		Send("PlayerTrackLoad", "Share");
@@ -166,24 +179,24 @@ public class EditorTests : GameTest
 	public void TestDriveRunsThePlayersCarAndEndTestRestoresTheEditor()
 	{
 		MainScript.Equipamentos = new int[50];
-		MainScript.Equipamentos[0] = 2;
+		MainScript.Equipamentos[0] = 8;	// an F1 car, with its own shadow
 		Load("Editor");
 		TestaTrack testa = GameObject.Find("TestaTrack").GetComponent<TestaTrack>();
 		Send("TestaTrack", "StartTest");
-		GameObject car = GameObject.Find("LUXEMODEL(Clone)player");
+		GameObject car = testa.camscript.target;
+		Assert.EndsWith("(Clone)player", car.name);
 		Assert.Contains(testa.Waypoints, w => w.transform.position.x == car.transform.position.x);
 		Assert.Equal("TEST", Panel("PanelManager"));
 		Assert.Equal(256, testa.mainCam.cullingMask);
 		Assert.True(testa.testTrackCam.gameObject.active && !testa.editorScript.enabled);
-		Assert.Same(car, testa.camscript.target);
 		Vector3 start = car.transform.position;
 		EngineHost.Touch(400);
 		EngineHost.Run(1);
 		Assert.True(Vector3.Distance(start, car.transform.position) > 1);
-		Assert.True(GameObject.Find("Sombra(Clone)") != null);
+		Assert.True(GameObject.Find("Sombra_F1(Clone)") != null);
 
 		Send("TestaTrack", "EndTest");
-		Assert.True(GameObject.Find("LUXEMODEL(Clone)player") == null && GameObject.Find("Sombra(Clone)") == null);
+		Assert.True(car == null && GameObject.Find("Sombra_F1(Clone)") == null);
 		Assert.Equal("EDITOR", Panel("PanelManager"));
 		Assert.Equal(-1, testa.mainCam.cullingMask);
 		Assert.True(!testa.testTrackCam.gameObject.active && testa.editorScript.enabled);

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -97,6 +98,9 @@ public class RecordsAndAICarTests : GameTest
 		Assert.True(ia.Wayspassed > 2 * 16, "waypoints passed " + ia.Wayspassed);
 		Assert.True(ia.lapcomplete);
 		Assert.True(ia.IdealSectorTimes[0] > 0 && ia.niveldaia > 1);
+		// every sector's slots learned a choice in place of the start value 200
+		int sector = ia.Currentsector.Length;
+		Assert.All(Enumerable.Range(0, ia.IdealLapAcell.Length / sector), s => Assert.Contains(ia.IdealLapAcell.Skip(s * sector).Take(sector), a => a != 200));
 
 		// Too far from its waypoint: lifted back above it, then driving on.
 		ia.distanciaderespaw = 10;
