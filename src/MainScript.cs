@@ -336,7 +336,8 @@ public class MainScript : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Comma-separated key:value text, not real JSON. Part entries stop at Motor's length, so Chassi and Roda must be at least that long.
+	/// Comma-separated key:value text, not real JSON. Part entries stop at Motor's length, so
+	/// Chassi and Roda must be at least that long.
 	/// </summary>
 	public static string GetPlayerStateAsJSON()
 	{
