@@ -46,6 +46,7 @@ public static class Program
 			if (!Execute(line))
 				break;
 		}
+		PlayerPrefs.Save();
 	}
 
 	/// <summary>

@@ -1,7 +1,7 @@
 // Stand-in for Unity's PlayerPrefs (engine stand-in): saved settings kept in memory and, when the
 // environment setting PLAYERPREFS_FILE names a file, loaded from it at first use and written back
-// at the end of every frame in which something changed. File: one "type<TAB>key<TAB>value" line
-// per key (type I, F or S), with \\, \t, \n and \r escaped.
+// at the end of every frame in which something changed and by Save (when the player quits).
+// File: one "type<TAB>key<TAB>value" line per key (type I, F or S), with \\, \t, \n and \r escaped.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -127,6 +127,9 @@ namespace UnityEngine
 				}
 			}
 		}
+
+		/// <summary>Writes the file now if something changed, as the player does when it quits.</summary>
+		public static void Save() { Flush(); }
 
 		/// <summary>End of frame: writes the file when something changed.</summary>
 		internal static void Flush()
