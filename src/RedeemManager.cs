@@ -18,15 +18,6 @@ public class RedeemManager : ServerManager
 	//define if the component may be sending a request
 	private bool _sendingRequest = false;
 
-	//control information to send
-	private string _gameName;
-
-	private string _code;
-
-	private string _email;
-
-	private string _playerState;
-
 	#endregion
 
 	#region Events
@@ -47,50 +38,11 @@ public class RedeemManager : ServerManager
 
 	public override void CreateSubmit( )
 	{
-		if( _submit == null )
-		{
-			//create a new instance
-			_submit = new WWWManager( _url , false );
-
-			string hash = HTRUtils.Md5Sum( HTRUtils.GetRandomCoseno( ) );
-
-			_submit.AddField( ParseJSON.FIELD_HASH , hash );
-
-			_submit.AddField( ParseJSON.FIELD_IDENTIFIER , SystemInfo.deviceUniqueIdentifier );
-
-			if( _gameName != null )
-			{
-				_submit.AddField( ParseJSON.FIELD_GAME_NAME , _gameName );
-			}
-
-			if( _code != null )
-			{
-				_submit.AddField( ParseJSON.FIELD_CODE_REDEEM , _code );
-			}
-
-			if( _email != null )
-			{
-				_submit.AddField( ParseJSON.FIELD_EMAIL , _email );
-			}
-
-			if( _playerState != null )
-			{
-				_submit.AddField( FIELD_PLAYER_STATE , _playerState );
-			}
-
-			_startTime = Time.realtimeSinceStartup;
-
-			_submit.Submit( );
-		}
+		SubmitFields( );
 	}
 
 	public override void CleanFields( )
 	{
-		_gameName = null;
-		_code = null;
-		_email = null;
-		_playerState = null;
-
 		_sendingRequest = false;
 	}
 
@@ -109,10 +61,10 @@ public class RedeemManager : ServerManager
 
 		_url = REQUEST_REDEEM_URL;
 
-		_gameName = game;
-		_code = code;
-		_email = email;
-		_playerState = playerState;
+		AddField( ParseJSON.FIELD_GAME_NAME , game );
+		AddField( ParseJSON.FIELD_CODE_REDEEM , code );
+		AddField( ParseJSON.FIELD_EMAIL , email );
+		AddField( FIELD_PLAYER_STATE , playerState );
 
 		StartRequest( );
 	}
@@ -128,8 +80,8 @@ public class RedeemManager : ServerManager
 
 		_url = REQUEST_REDEEM_DONE_URL;
 
-		_code = code;
-		_email = email;
+		AddField( ParseJSON.FIELD_CODE_REDEEM , code );
+		AddField( ParseJSON.FIELD_EMAIL , email );
 
 		StartRequest( );
 	}

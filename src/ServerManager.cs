@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -48,6 +49,9 @@ public abstract class ServerManager : MonoBehaviour
 	//when the request was submitted
 	protected float _startTime;
 
+	//the request's fields, in order (SubmitFields)
+	private List<KeyValuePair<string, string>> _fields = new List<KeyValuePair<string, string>>( );
+
 	#endregion
 
 	#region Abstract
@@ -78,8 +82,48 @@ public abstract class ServerManager : MonoBehaviour
 		_json = null;
 		_message = null;
 		_startTime = 0;
+		_fields.Clear( );
 
 		CleanFields( );
+	}
+
+	/// <summary>
+	/// Keeps a field for SubmitFields; a null value is not sent at all.
+	/// </summary>
+	protected void AddField( string name , string value )
+	{
+		_fields.Add( new KeyValuePair<string, string>( name , value ) );
+	}
+
+	/// <summary>
+	/// CreateSubmit of the managers that keep their fields with AddField: sends them once, after a
+	/// fresh hash and the device's identifier.
+	/// </summary>
+	protected void SubmitFields( )
+	{
+		if( _submit == null )
+		{
+			//create a new instance
+			_submit = new WWWManager( _url , false );
+
+			string hash = HTRUtils.Md5Sum( HTRUtils.GetRandomCoseno( ) );
+
+			_submit.AddField( ParseJSON.FIELD_HASH , hash );
+
+			_submit.AddField( ParseJSON.FIELD_IDENTIFIER , SystemInfo.deviceUniqueIdentifier );
+
+			foreach( KeyValuePair<string, string> field in _fields )
+			{
+				if( field.Value != null )
+				{
+					_submit.AddField( field.Key , field.Value );
+				}
+			}
+
+			_startTime = Time.realtimeSinceStartup;
+
+			_submit.Submit( );
+		}
 	}
 
 	/// <summary>

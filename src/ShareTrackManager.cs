@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 public class ShareTrackManager : ServerManager
@@ -43,9 +42,6 @@ public class ShareTrackManager : ServerManager
 	//define if the component may be sending a request
 	private bool _sendingRequest = false;
 
-	//control information to send, in order
-	private List<KeyValuePair<string, string>> _fields = new List<KeyValuePair<string, string>>( );
-
 	#endregion
 
 	#region Events
@@ -66,36 +62,11 @@ public class ShareTrackManager : ServerManager
 
 	public override void CreateSubmit( )
 	{
-		if( _submit == null )
-		{
-			//create a new instance
-			_submit = new WWWManager( _url , false );
-
-			string hash = HTRUtils.Md5Sum( HTRUtils.GetRandomCoseno( ) );
-
-			_submit.AddField( ParseJSON.FIELD_HASH , hash );
-
-			_submit.AddField( ParseJSON.FIELD_IDENTIFIER , SystemInfo.deviceUniqueIdentifier );
-
-			// Fields left null are not sent at all.
-			foreach( KeyValuePair<string, string> field in _fields )
-			{
-				if( field.Value != null )
-				{
-					_submit.AddField( field.Key , field.Value );
-				}
-			}
-
-			_startTime = Time.realtimeSinceStartup;
-
-			_submit.Submit( );
-		}
+		SubmitFields( );
 	}
 
 	public override void CleanFields( )
 	{
-		_fields.Clear( );
-
 		_sendingRequest = false;
 	}
 
@@ -182,11 +153,6 @@ public class ShareTrackManager : ServerManager
 		AddField( ParseJSON.FIELD_VERSION , version );
 
 		StartRequest( );
-	}
-
-	private void AddField( string name , string value )
-	{
-		_fields.Add( new KeyValuePair<string, string>( name , value ) );
 	}
 
 	private void StartRequest( )

@@ -13,13 +13,6 @@ public class SpecialOffersManager : ServerManager
 	//define if the component may be sending a request
 	private bool _sendingRequest = false;
 
-	//control information to send
-	private string _platform;
-
-	private string _version;
-
-	private string _store;
-
 	#endregion
 
 	#region Events
@@ -40,44 +33,11 @@ public class SpecialOffersManager : ServerManager
 
 	public override void CreateSubmit( )
 	{
-		if( _submit == null )
-		{
-			//create a new instance
-			_submit = new WWWManager( _url , false );
-
-			string hash = HTRUtils.Md5Sum( HTRUtils.GetRandomCoseno( ) );
-
-			_submit.AddField( ParseJSON.FIELD_HASH , hash );
-
-			_submit.AddField( ParseJSON.FIELD_IDENTIFIER , SystemInfo.deviceUniqueIdentifier );
-
-			if( _platform != null )
-			{
-				_submit.AddField( ParseJSON.FIELD_PLATFORM , _platform );
-			}
-
-			if( _version != null )
-			{
-				_submit.AddField( ParseJSON.FIELD_VERSION , _version );
-			}
-
-			if( _store != null )
-			{
-				_submit.AddField( ParseJSON.FIELD_STORE , _store );
-			}
-
-			_startTime = Time.realtimeSinceStartup;
-
-			_submit.Submit( );
-		}
+		SubmitFields( );
 	}
 
 	public override void CleanFields( )
 	{
-		_platform = null;
-		_version = null;
-		_store = null;
-
 		_sendingRequest = false;
 	}
 
@@ -98,9 +58,9 @@ public class SpecialOffersManager : ServerManager
 		//define the URL to be accessed
 		_url = REQUEST_SPECIAL_OFFER_URL;
 
-		_platform = platform;
-		_version = version;
-		_store = store;
+		AddField( ParseJSON.FIELD_PLATFORM , platform );
+		AddField( ParseJSON.FIELD_VERSION , version );
+		AddField( ParseJSON.FIELD_STORE , store );
 
 		//change the component state
 		transactionState = ServerManager.SMStates.REQUEST;
