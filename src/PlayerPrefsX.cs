@@ -103,17 +103,7 @@ public static class PlayerPrefsX
 	/// </summary>
 	public static bool[] GetBoolArray(string key, bool defaultValue, int size)
 	{
-		bool[] guardados = GetBoolArray(key);
-		if (guardados.Length >= size)
-		{
-			return guardados;
-		}
-		bool[] valores = new bool[size];
-		for (int i = 0; i < size; i++)
-		{
-			valores[i] = i < guardados.Length ? guardados[i] : defaultValue;
-		}
-		return valores;
+		return Padded(GetBoolArray(key), defaultValue, size);
 	}
 
 	#endregion
@@ -161,12 +151,23 @@ public static class PlayerPrefsX
 	/// </summary>
 	public static string[] GetStringArray(string key, string defaultValue, int size)
 	{
-		string[] guardados = GetStringArray(key);
+		return Padded(GetStringArray(key), defaultValue, size);
+	}
+
+	#endregion
+
+	#region Default
+
+	/// <summary>
+	/// The stored items, then copies of defaultValue up to size.
+	/// </summary>
+	private static T[] Padded<T>(T[] guardados, T defaultValue, int size)
+	{
 		if (guardados.Length >= size)
 		{
 			return guardados;
 		}
-		string[] valores = new string[size];
+		T[] valores = new T[size];
 		for (int i = 0; i < size; i++)
 		{
 			valores[i] = i < guardados.Length ? guardados[i] : defaultValue;
