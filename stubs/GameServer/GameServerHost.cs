@@ -12,8 +12,8 @@ public static class GameServerHost
 {
 	#region Variables
 
-	//running listeners by port
-	private static readonly Dictionary<int, HttpListener> _listeners = new Dictionary<int, HttpListener>();
+	//base URL of the running listener
+	private static string _url;
 
 	private static readonly object _lock = new object();
 
@@ -23,23 +23,15 @@ public static class GameServerHost
 
 	/// <summary>
 	/// Starts the listener in-process on 127.0.0.1 (a free port when 0) and returns its base URL.
-	/// With port 0 and a listener already running, that one's URL is returned.
+	/// With a listener already running, that one's URL is returned.
 	/// </summary>
 	public static string Start( int port = 0 )
 	{
 		lock( _lock )
 		{
-			if( port == 0 && _listeners.Count > 0 )
+			if( _url != null )
 			{
-				foreach( int running in _listeners.Keys )
-				{
-					return BaseUrl( running );
-				}
-			}
-
-			if( _listeners.ContainsKey( port ) )
-			{
-				return BaseUrl( port );
+				return _url;
 			}
 
 			for( int attempt = 0 ; ; attempt++ )
@@ -60,14 +52,14 @@ public static class GameServerHost
 					continue;
 				}
 
-				_listeners[chosen] = listener;
+				_url = BaseUrl( chosen );
 
 				Thread thread = new Thread( ( ) => Serve( listener ) );
 				thread.IsBackground = true;
 				thread.Name = "GameServer:" + chosen;
 				thread.Start( );
 
-				return BaseUrl( chosen );
+				return _url;
 			}
 		}
 	}

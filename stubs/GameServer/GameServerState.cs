@@ -161,7 +161,7 @@ internal static class GameServerState
 		lock( _lock )
 		{
 			SaveNewTrack( track );
-			return Copy( track );
+			return track.Clone( );
 		}
 	}
 
@@ -189,7 +189,7 @@ internal static class GameServerState
 			track.trackVersion++;
 			track.dtUpdate = Now( );
 
-			return Copy( track );
+			return track.Clone( );
 		}
 	}
 
@@ -217,7 +217,7 @@ internal static class GameServerState
 				SharedTrack track;
 				if( _tracks.TryGetValue( id , out track ) && track.trackVersion > version )
 				{
-					newer.Add( Copy( track ) );
+					newer.Add( track.Clone( ) );
 				}
 			}
 		}
@@ -233,11 +233,6 @@ internal static class GameServerState
 		track.dtInsert = Now( );
 		track.dtUpdate = track.dtInsert;
 		_tracks[track.id] = track;
-	}
-
-	private static SharedTrack Copy( SharedTrack track )
-	{
-		return track.Clone( );
 	}
 
 	private static string Now( )
@@ -365,25 +360,11 @@ internal static class GameServerState
 
 	private static float Seconds( string time )
 	{
-		// plain seconds ("83.5"), or minutes and seconds ("1:23.50")
+		// plain seconds ("83.5"), as RecordGameplay sends them
 		float seconds;
-		if( time == null )
-		{
-			return float.MaxValue;
-		}
-
 		if( float.TryParse( time , NumberStyles.Float , CultureInfo.InvariantCulture , out seconds ) )
 		{
 			return seconds;
-		}
-
-		int colon = time.IndexOf( ':' );
-		int minutes;
-		if( colon > 0
-			&& int.TryParse( time.Substring( 0 , colon ) , out minutes )
-			&& float.TryParse( time.Substring( colon + 1 ) , NumberStyles.Float , CultureInfo.InvariantCulture , out seconds ) )
-		{
-			return minutes * 60 + seconds;
 		}
 
 		return float.MaxValue;

@@ -37,9 +37,9 @@ internal static class Routes
 
 		switch( path )
 		{
-			case BANNERS: return Banners( );
+			case BANNERS: return DataList( "banners.json" , "arrBannerInfo" );
 			case STATISTICS: return Statistic( fields );
-			case SPECIAL_OFFERS: return SpecialOffers( );
+			case SPECIAL_OFFERS: return DataList( "special_offers.json" , "arrSpecialOfferInfo" );
 			case SHARE_TRACK: return ShareTrack( fields );
 			case CHECK_TRACK_VERSIONS: return CheckTrackVersions( fields );
 			case CHECK_TRACK_CONTEST: return CheckTrackContest( );
@@ -57,17 +57,11 @@ internal static class Routes
 
 	#region Pages
 
-	private static Reply Banners( )
+	// the banners and the special offers: the list its data file holds under that key
+	private static Reply DataList( string file , string key )
 	{
 		JsonObject reply = Message( 0 , string.Empty );
-		reply["arrBannerInfo"] = GameServerState.LoadDataFile( "banners.json" )["arrBannerInfo"].DeepClone( );
-		return Reply.Json( reply.ToJsonString( ) );
-	}
-
-	private static Reply SpecialOffers( )
-	{
-		JsonObject reply = Message( 0 , string.Empty );
-		reply["arrSpecialOfferInfo"] = GameServerState.LoadDataFile( "special_offers.json" )["arrSpecialOfferInfo"].DeepClone( );
+		reply[key] = GameServerState.LoadDataFile( file )[key].DeepClone( );
 		return Reply.Json( reply.ToJsonString( ) );
 	}
 
