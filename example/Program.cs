@@ -322,8 +322,7 @@ public static class Program
 	}
 
 	/// <summary>
-	/// The saved keys the scripts use under fixed names (the engine offers no list of keys, so
-	/// keys made from track names are not shown).
+	/// Every saved key with its value.
 	/// </summary>
 	static string Prefs()
 	{
