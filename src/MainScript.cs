@@ -99,7 +99,7 @@ public class MainScript : MonoBehaviour
 
         // Drops the first five characters (the "Pista" prefix) and parses the rest, so "Pista07"
         // gives 7; any name that is not a number after the prefix gives -1.
-        if (Int32.TryParse(s.Remove(0, 5), out index))
+        if (s.Length >= 5 && Int32.TryParse(s.Remove(0, 5), out index))
         {
             return index;
         }

@@ -93,6 +93,7 @@ public class OficialTimer : MonoBehaviour, IComparable
 				return -1;
 			else if (compared.TotalTime < TotalTime)	
 				return 1;
+			return 0;
 		}
 		else
 		{

@@ -703,7 +703,7 @@ public class acelera : MonoBehaviour, IComparable
                 GetComponent<Rigidbody>().AddRelativeForce(force2);
             }
             // After 11 fixed steps in a row with neither rear wheel grounded, the car loses power;
-            // count is not reset when a wheel lands.
+            // count starts again when a wheel lands.
             if (!flag)
             {
                 count--;
@@ -713,13 +713,17 @@ public class acelera : MonoBehaviour, IComparable
                     energized = false;
                 }
             }
+            else
+            {
+                count = 10;
+            }
         }
 
         if (energized)
         {
             lastPos = transform.position;
         }
-        else if (transform.position.y - lastPos.y > 50)
+        else if (lastPos.y - transform.position.y > 50)
         {
             thiswayfolow.recovery = true;
         }
@@ -794,6 +798,11 @@ public class acelera : MonoBehaviour, IComparable
             {
                 return -1;
             }
+            if (acelera.tempototal < tempototal)
+            {
+                return 1;
+            }
+            return 0;
         }
         else
         {

@@ -421,13 +421,17 @@ public class acelera_newcar : MonoBehaviour, IComparable
                     this.energized = false;
                 }
             }
+            else
+            {
+                this.count = 10;
+            }
         }
 
         if (this.energized)
         {
             this.lastPos = this.transform.position;
         }
-        else if (this.transform.position.y - this.lastPos.y > 50)
+        else if (this.lastPos.y - this.transform.position.y > 50)
         {
             this.thiswayfolow.recovery = true;
         }
@@ -468,8 +472,7 @@ public class acelera_newcar : MonoBehaviour, IComparable
 
     public int CompareTo(object obj)
     {
-        // Casts to acelera, not acelera_newcar, so comparing two acelera_newcar objects throws.
-        acelera acelera = (acelera)obj;
+        acelera_newcar acelera = (acelera_newcar)obj;
         if (acelera == null)
         {
             return 1;
@@ -480,6 +483,11 @@ public class acelera_newcar : MonoBehaviour, IComparable
             {
                 return -1;
             }
+            if (acelera.tempototal < this.tempototal)
+            {
+                return 1;
+            }
+            return 0;
         }
         else
         {
@@ -503,8 +511,7 @@ public class acelera_newcar : MonoBehaviour, IComparable
     {
         WheelFrictionCurve wheelFrictionCurve = new WheelFrictionCurve();
         GameObject gameObject = null;
-        // A rival, or a player with tyre tier above 5, still gets roda1 or null here; the model is
-        // never instantiated in the loop below.
+        // Rivals always get roda1; Start keeps every tier within 0..5.
         if (player)
         {
             switch (tipoDaRoda)
@@ -541,6 +548,8 @@ public class acelera_newcar : MonoBehaviour, IComparable
         this.Rodas = new GameObject[4];
         for (int index = 0; index < this.ColiderRodas.Length; ++index)
         {
+            this.Rodas[index] = Instantiate(gameObject, this.ColiderRodas[index].transform.position + this.ColiderRodas[index].transform.up * -0.2f, this.ColiderRodas[index].transform.rotation) as GameObject;
+            this.Rodas[index].transform.parent = this.transform;
             // Keeps each collider's slip curve and replaces only the stiffness.
             wheelFrictionCurve.extremumSlip = this.ColiderRodas[index].sidewaysFriction.extremumSlip;
             wheelFrictionCurve.extremumValue = this.ColiderRodas[index].sidewaysFriction.extremumValue;

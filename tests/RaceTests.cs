@@ -196,6 +196,48 @@ public class RaceTests : GameTest
 		Assert.Empty(EngineHost.Errors);
 	}
 
+	static void Step(acelera car, float lift, int steps)
+	{
+		car.transform.position += new Vector3(0f, lift, 0f);
+		for (int i = 0; i < steps; i++)
+			typeof(acelera).GetMethod("FixedUpdate", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(car, null);
+	}
+
+	[Fact]
+	public void CarsKeepPowerOverHopsAreRecoveredAfterAFallAndRankByTime()
+	{
+		Load("Pista00");
+		Assert.True(RunUntil(() => Inst.Started));
+		acelera car = Hud.Playercar;
+		// two hops of six steps each, with a landing between them, keep the power
+		Step(car, 5f, 6);
+		Step(car, -5f, 1);
+		Step(car, 5f, 6);
+		Assert.True(car.energized);
+		// eleven steps in the air take it; a fall far below the last grounded place recovers it
+		Step(car, 0f, 5);
+		Assert.False(car.energized);
+		Step(car, -60f, 1);
+		Assert.True(car.thiswayfolow.recovery);
+
+		acelera slow = Inst.ingamecars[0].GetComponent<acelera>(), fast = Inst.ingamecars[1].GetComponent<acelera>();
+		slow.finished = fast.finished = true;
+		slow.tempototal = 50f;
+		fast.tempototal = 48f;
+		Assert.Equal(new[] { 1, -1, 0 }, new[] { slow.CompareTo(fast), fast.CompareTo(slow), slow.CompareTo(slow) });
+		Assert.Equal(0, Timer(true, 50, 5, 80, 0).CompareTo(Timer(true, 50, 5, 80, 0)));
+
+		// the other car script: its own kind ranks by time, and its wheels are built
+		acelera_newcar a = new GameObject("A").AddComponent<acelera_newcar>(), b = new GameObject("B").AddComponent<acelera_newcar>();
+		a.finished = b.finished = true;
+		a.tempototal = 50f;
+		b.tempototal = 48f;
+		Assert.Equal(new[] { 1, -1, 0 }, new[] { a.CompareTo(b), b.CompareTo(a), a.CompareTo(a) });
+		a.ColiderRodas = car.ColiderRodas;
+		a.CriarRodas(0);
+		Assert.All(a.Rodas, r => Assert.Equal("roda1(Clone)", r.name));
+	}
+
 	static OficialTimer Timer(bool finish, float total, int lap, int ways, float distancia)
 	{
 		OficialTimer t = new GameObject("T").AddComponent<OficialTimer>();

@@ -94,6 +94,19 @@ public class RecordsAndAICarTests : GameTest
 		Load("IACar");
 		IACar ia = GameObject.Find("CarroIA").GetComponent<IACar>();
 		Send("CarroIA", "StartEngine");
+		// the lap's finish keeps only its open sector's choices, in that sector's own slots
+		int[] lap = null, acell = null;
+		int from = 0, to = 0, lapWays = 0;
+		Assert.True(RunUntil(() => {
+			if (ia.WayspassedLap < lapWays) return true;
+			lapWays = ia.WayspassedLap;
+			lap = (int[])ia.IdealLap.Clone();
+			acell = (int[])ia.IdealLapAcell.Clone();
+			from = ia.indexsector * ia.Currentsector.Length;
+			to = from + ia.acumulaway;
+			return false;
+		}));
+		Assert.All(Enumerable.Range(0, lap.Length).Where(i => i < from || i >= to), i => Assert.Equal((lap[i], acell[i]), (ia.IdealLap[i], ia.IdealLapAcell[i])));
 		EngineHost.Run(30);
 		Assert.True(ia.Wayspassed > 2 * 16, "waypoints passed " + ia.Wayspassed);
 		Assert.True(ia.lapcomplete);
