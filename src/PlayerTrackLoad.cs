@@ -207,10 +207,12 @@ public class PlayerTrackLoad : MonoBehaviour
 			bestTime.Text = HTRUtils.FmtTime(Pistas[0].BestLap);
 		}
 		
-		MudarLayout();
+		// Records mode (no coins) with no closed track has no entry to show.
+		if (Pistas.Count > 0)
+			MudarLayout();
 		
-		// With a single entry there is no next track, so the next arrow is hidden.
-		if (Pistas.Count == 1)
+		// With a single entry or none there is no next track, so the next arrow is hidden.
+		if (Pistas.Count <= 1)
 		{
 			setaNext.SetActiveRecursively(false);
 		}
@@ -238,8 +240,9 @@ public class PlayerTrackLoad : MonoBehaviour
         {
             Paidetodos = new GameObject("Paidetodos");
         }
-		// The placeholder entry has no pieces; the pose is reset and nothing is spawned.
-		if (Pistas[indicedaspistas].TrackDesign == null)
+		// The placeholder entry, or an empty list, has no pieces; the pose is reset and nothing is
+		// spawned.
+		if (Pistas.Count == 0 || Pistas[indicedaspistas].TrackDesign == null)
 		{
 			positione = Vector3.zero;
 			rotatione = Quaternion.Euler(Vector3.zero);

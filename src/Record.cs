@@ -262,12 +262,13 @@ public class Record  {
 	}
 	
 	/// <summary>
-	/// This reloads on every call and writes into the same field GetCarGameObject caches, so
-	/// calling one after the other returns whichever was loaded last. The id order here differs
-	/// from the texture and model tables: 1 is trotter and 2 is luxe.
+	/// This reloads on every call into its own local, so the model GetCarGameObject caches stays
+	/// the model. The id order here differs from the texture and model tables: 1 is trotter and 2
+	/// is luxe.
 	/// </summary>
 	public GameObject GetCarIconeGameObject()
 	{
+		GameObject mCarGameObject = null;
 		if(mCarId>=0){
 			switch(mCarId){
 				case 0:

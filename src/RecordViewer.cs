@@ -38,7 +38,8 @@ public class RecordViewer : MonoBehaviour
 			default:
 				// Throws if the position isn't an integer string.
 				int recordNow = int.Parse(record.GetPosition());
-				switch(recordNow%10){
+				// 111 to 113 (any 11 to 19 of a hundred) take "th" too.
+				switch(recordNow%100/10 == 1 ? 0 : recordNow%10){
 					case 1:
 						pos.Text = record.GetPosition()+"st PLACE";
 						break;

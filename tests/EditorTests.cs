@@ -173,6 +173,16 @@ public class EditorTests : GameTest
 		Assert.True(old.IsClosed && old.IsPlayer);
 		Assert.False(new CustomTrackInfo(PlayerPrefsX.GetStringArray("OLDOPEN_trackInfo")).IsClosed);
 		Assert.Equal("0:35.50", Text("BestTime"));
+
+		// as the records screen (no coins) with no closed track: an empty list, and the screen set up
+		PlayerPrefsX.SetStringArray("pistaNomes", new[] { "OPEN" });
+		EngineHost.LoadScene("TrackselectionPlayer");
+		load = GameObject.Find("PlayerTrackLoad").GetComponent<PlayerTrackLoad>();
+		load.moedas = new GameObject[0];
+		EngineHost.Run(0.2f);
+		Assert.Empty(load.Pistas);
+		Assert.False(Arrow(load, "next"));
+		Assert.Empty(EngineHost.Errors);
 	}
 
 	[Fact]

@@ -75,7 +75,7 @@ public class RecordsAndAICarTests : GameTest
 	}
 
 	[Fact]
-	public void UnknownCarNameOrIdFallsBackTo12()
+	public void UnknownCarNameOrIdFallsBackTo12AndIconAndModelKeepTheirOwnTables()
 	{
 		Record record = new Record();
 		record.SetCarModelName("SNAKEMODEL");
@@ -86,6 +86,10 @@ public class RecordsAndAICarTests : GameTest
 		Assert.Equal(19, record.GetCarId());
 		record.PopulateObject("car_id", "20");
 		Assert.Equal(12, record.GetCarId());
+		// the icon and the model each come from their own table
+		record.PopulateObject("car_id", "0");
+		Assert.Equal("icones carros/icone orient", record.GetCarIconeGameObject().name);
+		Assert.Equal("orientMODEL", record.GetCarGameObject().name);
 	}
 
 	[Fact]
