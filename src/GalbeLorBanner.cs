@@ -134,9 +134,9 @@ public class GalbeLorBanner : MonoBehaviour
 
             if (bannerMessage != null && bannerMessage.listBanners.Count > 0)
             {
-                // The list is rebuilt on each reply, but numberFeaturedBanners keeps adding up
-                // across replies.
+                // The list and its featured count are rebuilt on each reply.
                 _bannersFromServer = new ArrayList();
+                numberFeaturedBanners = 0;
                 for (int i = 0; i < bannerMessage.listBanners.Count; i++)
                 {
                     BannerInfo bannerInfo = (BannerInfo)bannerMessage.listBanners[i];
@@ -160,12 +160,14 @@ public class GalbeLorBanner : MonoBehaviour
 
     IEnumerator LoadingBanner(string url, int index)
     {
+        // The list of the reply that started this download, even if a newer reply replaces it.
+        ArrayList banners = _bannersFromServer;
         WWW request = new WWW(url);
         yield return request;
 
         if (request.error == null && request.isDone)
         {
-            BannerInfo info = (BannerInfo)_bannersFromServer[index];
+            BannerInfo info = (BannerInfo)banners[index];
             info.image = request.texture;
         }
 

@@ -67,6 +67,8 @@ public class GoogleAdMobManager : MonoBehaviour
         string AD_UNIT_ID = adInterstitialUnitId[adInterstitialTargetID];
 
         // Create an interstitial.
+        if (interstitial != null)
+            interstitial.Destroy();
         interstitial = new InterstitialAd(AD_UNIT_ID);
         interstitial.OnAdLoaded += HandleInterstitialLoaded;
         interstitial.OnAdFailedToLoad += HandleInterstitialFailedToLoad;

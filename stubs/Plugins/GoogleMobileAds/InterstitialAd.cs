@@ -1,6 +1,6 @@
 // Stand-in for Google Mobile Ads' InterstitialAd (the ad service, on this machine): LoadAd
 // answers at once, loaded when the device is online, failed when it is not; Show (which opens the
-// ad) is recorded for the host to show.
+// ad) and Destroy are recorded for the host to show.
 using System;
 using UnityEngine;
 
@@ -50,6 +50,12 @@ namespace GoogleMobileAds.Api
 			EngineHost.Record("ad: interstitial shown " + adUnitId);
 			if (OnAdOpening != null)
 				OnAdOpening(this, EventArgs.Empty);
+		}
+
+		public void Destroy()
+		{
+			loaded = false;
+			EngineHost.Record("ad: interstitial destroyed " + adUnitId);
 		}
 	}
 }
