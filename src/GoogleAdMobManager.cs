@@ -9,8 +9,8 @@ public class GoogleAdMobManager : MonoBehaviour
     public string[] adBannerUnitId;
 
 	private static GoogleAdMobManager _instance;
-	private GoogleMobileAds.Api.InterstitialAd interstitial;
-	private GoogleMobileAds.Api.BannerView bannerView;
+	private InterstitialAd interstitial;
+	private BannerView bannerView;
 	private void Awake()
 	{
 		if (_instance == null)

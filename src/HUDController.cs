@@ -124,15 +124,15 @@ public class HUDController : MonoBehaviour {
 		if (Time.timeScale > 0) {
 			// The throttle knob is disabled while paused and re-enabled here on the first unpaused
 			// frame.
-			if (((UIButton) acelerador.GetKnob()).controlState == UIButton.CONTROL_STATE.DISABLED) {
-                ((UIButton) acelerador.GetKnob()).SetControlState(UIButton.CONTROL_STATE.NORMAL);
+			if (acelerador.GetKnob().controlState == UIButton.CONTROL_STATE.DISABLED) {
+                acelerador.GetKnob().SetControlState(UIButton.CONTROL_STATE.NORMAL);
             }
 			
 			if(Input.GetMouseButton(0)){
 				// Throttle comes from the touch height: the lower 1/1.8 of the screen spans 0..1.
 				// With 1080 px height, a touch at y=300 gives 300/600 = 0.5; anything above 600 is
 				// capped to 1.
-				float valor = Input.mousePosition.y/((float)Screen.height/1.8f);
+				float valor = Input.mousePosition.y/(Screen.height/1.8f);
 				if(valor > 1){
 					valor = 1;
 				}
@@ -157,7 +157,7 @@ public class HUDController : MonoBehaviour {
 				}
 			}
   		}else{
-			((UIButton) acelerador.GetKnob()).SetControlState(UIButton.CONTROL_STATE.DISABLED);
+			acelerador.GetKnob().SetControlState(UIButton.CONTROL_STATE.DISABLED);
 		}
 		
 		if(menuTemp){

@@ -229,7 +229,7 @@ public class Instanciador : MonoBehaviour
 		
 		// The car prefab carries an AudioListener. The ghost's copy is turned off.
 		carroGhost.GetComponent<AudioListener> ().enabled = false;
-		carroGhost.gameObject.AddComponent<GhostMode>();
+		carroGhost.AddComponent<GhostMode>();
 		GhostMode ghostCar = carroGhost.GetComponent<GhostMode> ();
 
 		GameObject nameObject = new GameObject("NameLabel");
@@ -246,13 +246,13 @@ public class Instanciador : MonoBehaviour
 		
 		ghostCar.nameLbl = nameObject;
 
-		carroGhost.gameObject.AddComponent<RecordGameplay>();
-		RecordGameplay recordGameplay = carroGhost.gameObject.GetComponent<RecordGameplay> ();
+		carroGhost.AddComponent<RecordGameplay>();
+		RecordGameplay recordGameplay = carroGhost.GetComponent<RecordGameplay> ();
 		// The recorded events feed the Replay set up below.
 		recordGameplay.SetEventList (ghostModeFromServer.ReplayData);
 
-		carroGhost.gameObject.AddComponent<Replay> ();
-		Replay replay = carroGhost.gameObject.GetComponent<Replay> ();
+		carroGhost.AddComponent<Replay> ();
+		Replay replay = carroGhost.GetComponent<Replay> ();
 		replay.recorder = recordGameplay;
 		replay.ghostMode = ghostCar;
 

@@ -81,11 +81,11 @@ public class InstanciadorNetwork : MonoBehaviour
 			for(int i=0; i<of.Length; i ++)		{	
 				// position is 1-based. 0 means not ranked yet and is skipped, which keeps the
 				// SpotPosition index from being -1.
-				if(  (bool)of[i].off  && of[i].position > 0){ 
+				if(  of[i].off  && of[i].position > 0){ 
 					of[i].off.transform.position = SpotPosition[of[i].position-1].position;
 					of[i].off.transform.rotation = SpotPosition[0].rotation;
 					of[i].off.rigidbody.isKinematic = true;
-					acelera script			= (acelera)of[i].off.gameObject.GetComponent("acelera");
+					acelera script			= (acelera)of[i].off.GetComponent("acelera");
 					script.onlinemode		= true;
 				}			
 			}

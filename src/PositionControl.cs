@@ -24,8 +24,8 @@ public class PositionControl : MonoBehaviour
 		// Overrides the inspector value. A car finishes when Lap passes 4.
 		maxvoltas 		= 4;
 		
-		inst 			= (Instanciador) gameObject.GetComponent<Instanciador>();	
-		inet			= (InstanciadorNetwork) gameObject.GetComponent<InstanciadorNetwork>();
+		inst 			= gameObject.GetComponent<Instanciador>();	
+		inet			= gameObject.GetComponent<InstanciadorNetwork>();
 		
 		serv			= (ServerControl) FindObjectOfType(typeof(ServerControl));	
 		

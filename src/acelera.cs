@@ -1,7 +1,5 @@
 using System;
-using System.Diagnostics;
 using UnityEngine;
-using Debug = UnityEngine.Debug;
 
 /// <summary>
 /// Classe responsável por mover um carro.
@@ -552,7 +550,7 @@ public class acelera : MonoBehaviour, IComparable
             {
                 // While stalled, time waits in proportion to race position, so cars further back
                 // build it up faster.
-                tempoparado += Time.deltaTime * (float)posicao;
+                tempoparado += Time.deltaTime * posicao;
                 motor.volume = 0f;
                 peel.volume = 0;
                 if (iaerrorfix > 1f)

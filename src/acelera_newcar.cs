@@ -1,7 +1,5 @@
 using System;
-using System.Diagnostics;
 using UnityEngine;
-using Debug = UnityEngine.Debug;
 
 public class acelera_newcar : MonoBehaviour, IComparable
 {
@@ -205,7 +203,7 @@ public class acelera_newcar : MonoBehaviour, IComparable
             original = Resources.Load("Sombra") as GameObject;
         }
         // The shadow is separate from the car and is repositioned every frame in Update.
-        this.sombra = (UnityEngine.Object.Instantiate(original, this.transform.position + new Vector3(0f, -1.7f, 0f), this.transform.rotation) as GameObject);
+        this.sombra = Instantiate(original, this.transform.position + new Vector3(0f, -1.7f, 0f), this.transform.rotation) as GameObject;
         this.sombrafilho = this.sombra.transform.GetChild(0).gameObject;
         this.sombrafilho.transform.localScale = this.AjustedaSombra;
 
@@ -254,7 +252,7 @@ public class acelera_newcar : MonoBehaviour, IComparable
             if (this.energized)
             {
                 this.velocity = this.GetComponent<Rigidbody>().velocity.magnitude;
-                float angle = (float)Quaternion.Angle(this.oldrotation, this.transform.localRotation);
+                float angle = Quaternion.Angle(this.oldrotation, this.transform.localRotation);
                 if (this.velocity / 20f > 0.8f)
                 {
                     this.peel.pitch = (this.velocity) / 15f;
@@ -276,7 +274,7 @@ public class acelera_newcar : MonoBehaviour, IComparable
             else
             {
                 // Time stalled is weighted by race position.
-                this.tempoparado += Time.deltaTime * (float)this.posicao;
+                this.tempoparado += Time.deltaTime * this.posicao;
                 this.motor.volume = 0f;
                 this.peel.volume = 0;
                 if (this.iaerrorfix > 1f)
@@ -510,45 +508,45 @@ public class acelera_newcar : MonoBehaviour, IComparable
     public void CriarRodas(int tipoDaRoda)
     {
         WheelFrictionCurve wheelFrictionCurve = new WheelFrictionCurve();
-        GameObject gameObject = null;
+        GameObject original = null;
         // Rivals always get roda1; Start keeps every tier within 0..5.
         if (player)
         {
             switch (tipoDaRoda)
             {
                 case 0:
-                    gameObject = (UnityEngine.Resources.Load("roda1") as GameObject);
+                    original = Resources.Load("roda1") as GameObject;
                     break;
 
                 case 1:
-                    gameObject = (UnityEngine.Resources.Load("roda2") as GameObject);
+                    original = Resources.Load("roda2") as GameObject;
                     break;
 
                 case 2:
-                    gameObject = (UnityEngine.Resources.Load("roda3") as GameObject);
+                    original = Resources.Load("roda3") as GameObject;
                     break;
 
                 case 3:
-                    gameObject = (UnityEngine.Resources.Load("roda4") as GameObject);
+                    original = Resources.Load("roda4") as GameObject;
                     break;
 
                 case 4:
-                    gameObject = (UnityEngine.Resources.Load("roda5") as GameObject);
+                    original = Resources.Load("roda5") as GameObject;
                     break;
 
                 case 5:
-                    gameObject = (UnityEngine.Resources.Load("roda6") as GameObject);
+                    original = Resources.Load("roda6") as GameObject;
                     break;
             }
         }
         else
         {
-            gameObject = (UnityEngine.Resources.Load("roda1") as GameObject);
+            original = Resources.Load("roda1") as GameObject;
         }
         this.Rodas = new GameObject[4];
         for (int index = 0; index < this.ColiderRodas.Length; ++index)
         {
-            this.Rodas[index] = Instantiate(gameObject, this.ColiderRodas[index].transform.position + this.ColiderRodas[index].transform.up * -0.2f, this.ColiderRodas[index].transform.rotation) as GameObject;
+            this.Rodas[index] = Instantiate(original, this.ColiderRodas[index].transform.position + this.ColiderRodas[index].transform.up * -0.2f, this.ColiderRodas[index].transform.rotation) as GameObject;
             this.Rodas[index].transform.parent = this.transform;
             // Keeps each collider's slip curve and replaces only the stiffness.
             wheelFrictionCurve.extremumSlip = this.ColiderRodas[index].sidewaysFriction.extremumSlip;
