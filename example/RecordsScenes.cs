@@ -48,7 +48,7 @@ public static class RecordsScenes
 		for (int faixa = 0; faixa < 4; faixa++)
 			largada[faixa] = OvalLane(null, faixa, RAIO_X + faixa * FAIXA, RAIO_Z + faixa * FAIXA, WAYS);
 
-		IACar ia = AICar("CarroIA", new Vector3(-20f, 0f, -RAIO_Z), largada);
+		AICar("CarroIA", new Vector3(-20f, 0f, -RAIO_Z), largada);
 		IACar player = AICar("CarroPlayer", new Vector3(-20f, 0f, -RAIO_Z - 3 * FAIXA), largada);
 		player.car.player = true;
 		player.car.wayfolow = true;

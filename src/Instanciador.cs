@@ -188,7 +188,6 @@ public class Instanciador : MonoBehaviour
 	/// </summary>
 	private bool LoadGhostCar (GhostModeFromServer ghostModeFromServer, Transform initial)
 	{
-		bool retorno = true;
 		
 		GhostTrackInfo ghostTrackInfo = ghostModeFromServer.GhostData;
 		int ghostWheelCode = 0;
@@ -263,7 +262,7 @@ public class Instanciador : MonoBehaviour
 		this.ghostCar = carroGhost;
 		HUD.ghostCar = carroGhost;
 		 
-		return retorno;
+		return true;
 	}
 
 }

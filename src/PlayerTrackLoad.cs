@@ -104,8 +104,7 @@ public class PlayerTrackLoad : MonoBehaviour
 	/// </summary>
 	public bool isTrackRotating()
 	{
-		bool setTrue = true;
-		return rotacionarPivot == setTrue;
+		return rotacionarPivot;
 	}
 	
 	public void setTrackRotating(bool state)

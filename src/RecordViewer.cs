@@ -18,11 +18,9 @@ public class RecordViewer : MonoBehaviour
 	public UISlider grip;
 	public UISlider handling;
 	public UISlider speed;
-	static System.Collections.Generic.Dictionary<string,int> bx;
 	
 	public void UpdateRecordInfo(Record record)
 	{
-		bool player = record.IsPlayer();
 		name.Text = record.GetName();
 		bestLap.Text = record.GetScore();
 		date.Text = record.GetDateInsert();
