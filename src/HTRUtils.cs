@@ -70,12 +70,12 @@ public static class HTRUtils
 	/// <summary>
 	/// Seconds as m:ss.cc, centiseconds floored: 75.5 gives "1:15.50".
 	/// </summary>
-	public static string FmtTime(float a)
+	public static string FmtTime(float seconds)
 	{
-		int minutes = (int)Math.Floor(a);
-		int min = minutes / 60;
-		int sec = minutes % 60;
-		int cent = (int)Math.Floor((a - minutes) * 100);
+		int totalSeconds = (int)Math.Floor(seconds);
+		int min = totalSeconds / 60;
+		int sec = totalSeconds % 60;
+		int cent = (int)Math.Floor((seconds - totalSeconds) * 100);
 		string strSec = (sec < 10 ? "0" : string.Empty) + sec;
 		string strCent = (cent < 10 ? "0" : string.Empty) + cent;
 		return min + ":" + strSec + "." + strCent;
@@ -110,9 +110,9 @@ public static class HTRUtils
 	/// <summary>
 	/// The seconds as FmtTime shows them, floored to the centisecond.
 	/// </summary>
-	public static float FmtTimeInSecs(float a)
+	public static float FmtTimeInSecs(float seconds)
 	{
-		return (float)(Math.Floor(a * 100.0) / 100.0);
+		return (float)(Math.Floor(seconds * 100.0) / 100.0);
 	}
 
 	#endregion

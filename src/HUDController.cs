@@ -78,8 +78,8 @@ public class HUDController : MonoBehaviour {
 		
 		// Each camera radio button is matched to the saved camera by the digits left after
 		// stripping "ChangeCam" from its method name, so buttons must keep invoking ChangeCamN.
-		UIRadioBtn[] obj = (UIRadioBtn[]) FindSceneObjectsOfType(typeof(UIRadioBtn));
-		foreach(UIRadioBtn o in obj){
+		UIRadioBtn[] radioButtons = (UIRadioBtn[]) FindSceneObjectsOfType(typeof(UIRadioBtn));
+		foreach(UIRadioBtn o in radioButtons){
 			
 			string numCam = o.methodToInvoke.Replace("ChangeCam",string.Empty);
 			if(numCam.Equals(string.Empty+MainScript.cameraSec)){

@@ -37,10 +37,10 @@ public class Instanciador : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		GameObject recorderLoad = (GameObject)Resources.Load ("Music1");
-		GameObject recorderObj = (GameObject)Instantiate (recorderLoad);
-		MusicControl SM = recorderObj.GetComponent ("MusicControl") as MusicControl;
-		SM.inst = this;
+		GameObject musicLoad = (GameObject)Resources.Load ("Music1");
+		GameObject musicObj = (GameObject)Instantiate (musicLoad);
+		MusicControl music = musicObj.GetComponent ("MusicControl") as MusicControl;
+		music.inst = this;
 		playercar = -1;
 		
 		GhostModeFromServer ghostMode = null;
@@ -229,7 +229,7 @@ public class Instanciador : MonoBehaviour
 		// The car prefab carries an AudioListener. The ghost's copy is turned off.
 		carroGhost.GetComponent<AudioListener> ().enabled = false;
 		carroGhost.AddComponent<GhostMode>();
-		GhostMode ghostCar = carroGhost.GetComponent<GhostMode> ();
+		GhostMode ghostMode = carroGhost.GetComponent<GhostMode> ();
 
 		GameObject nameObject = new GameObject("NameLabel");
 		nameObject.AddComponent<MeshRenderer>();
@@ -243,7 +243,7 @@ public class Instanciador : MonoBehaviour
 		nameObject.transform.position += new Vector3(carroGhost.transform.position.x + 1, carroGhost.transform.position.y + 3, carroGhost.transform.position.z);
 		nameObject.transform.parent = carroGhost.transform;
 		
-		ghostCar.nameLbl = nameObject;
+		ghostMode.nameLbl = nameObject;
 
 		carroGhost.AddComponent<RecordGameplay>();
 		RecordGameplay recordGameplay = carroGhost.GetComponent<RecordGameplay> ();
@@ -253,9 +253,9 @@ public class Instanciador : MonoBehaviour
 		carroGhost.AddComponent<Replay> ();
 		Replay replay = carroGhost.GetComponent<Replay> ();
 		replay.recorder = recordGameplay;
-		replay.ghostMode = ghostCar;
+		replay.ghostMode = ghostMode;
 
-		ghostCar.replay = replay;
+		ghostMode.replay = replay;
 
 		HUD.ghostReplay = replay;
 

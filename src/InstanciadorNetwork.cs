@@ -26,8 +26,8 @@ public class InstanciadorNetwork : MonoBehaviour
 	public bool	Finished;
 	public int 					passby;
 	
-	private CommonData[] of;
-	private OficialTimer[] of2;
+	private CommonData[] dados;
+	private OficialTimer[] timers;
 	
 	public float countdown = 5;
 	
@@ -72,26 +72,26 @@ public class InstanciadorNetwork : MonoBehaviour
 			Cam.cameran	= 4;
 			// Both scene searches are cached on the first finished frame, so objects created later
 			// are not included.
-			if(of == null){
-				of = (CommonData[])FindSceneObjectsOfType(typeof(CommonData));
+			if(dados == null){
+				dados = (CommonData[])FindSceneObjectsOfType(typeof(CommonData));
 			}
-			if(of2 == null){
-				of2 = (OficialTimer[])FindSceneObjectsOfType(typeof(OficialTimer));
+			if(timers == null){
+				timers = (OficialTimer[])FindSceneObjectsOfType(typeof(OficialTimer));
 			}
-			for(int i=0; i<of.Length; i ++)		{	
+			for(int i=0; i<dados.Length; i ++)		{	
 				// position is 1-based. 0 means not ranked yet and is skipped, which keeps the
 				// SpotPosition index from being -1.
-				if(  of[i].off  && of[i].position > 0){ 
-					of[i].off.transform.position = SpotPosition[of[i].position-1].position;
-					of[i].off.transform.rotation = SpotPosition[0].rotation;
-					of[i].off.rigidbody.isKinematic = true;
-					acelera script			= (acelera)of[i].off.GetComponent("acelera");
+				if(  dados[i].off  && dados[i].position > 0){ 
+					dados[i].off.transform.position = SpotPosition[dados[i].position-1].position;
+					dados[i].off.transform.rotation = SpotPosition[0].rotation;
+					dados[i].off.rigidbody.isKinematic = true;
+					acelera script			= (acelera)dados[i].off.GetComponent("acelera");
 					script.onlinemode		= true;
 				}			
 			}
-			for (int k =0; k< of2.Length; k++)	{	
+			for (int k =0; k< timers.Length; k++)	{	
 					// Gravity is turned off on every timed car so parked cars stay in place.
-					of2[k].rigidbody.useGravity = false;
+					timers[k].rigidbody.useGravity = false;
 			}
 		}
 		

@@ -89,10 +89,10 @@ public class PlayerTrackLoad : MonoBehaviour
     /// </summary>
     string formata(float a)
     {
-        int minutes = Mathf.FloorToInt(a);
-        int min = minutes / 60;
-        int sec = minutes % 60;
-        int cent = Mathf.FloorToInt((a - minutes) * 100);
+        int totalSeconds = Mathf.FloorToInt(a);
+        int min = totalSeconds / 60;
+        int sec = totalSeconds % 60;
+        int cent = Mathf.FloorToInt((a - totalSeconds) * 100);
         string strSec = (sec < 10 ? "0" : string.Empty) + sec;
         string strCent = (cent < 10 ? "0" : string.Empty) + cent;
         return min + ":" + strSec + "." + strCent;

@@ -432,11 +432,11 @@ public class PreMenu : MonoBehaviour
 
             // Offer ids start at 1, so offers[0] holds the car for id 1.
             carro = (GameObject)Instantiate(offers[ofertaAtiva - 1], carroAmostra.transform.position, carroAmostra.transform.localRotation);
-            acelera fefe = (acelera)carro.GetComponent("acelera");
-            fefe.player = true;
-            fefe.onlinemode = true;
+            acelera ac = (acelera)carro.GetComponent("acelera");
+            ac.player = true;
+            ac.onlinemode = true;
             // The offer car's body slot is specialCarsStartIndex + id - 1.
-            fefe.carenagem = specialCarsStartIndex + ofertaAtiva - 1;
+            ac.carenagem = specialCarsStartIndex + ofertaAtiva - 1;
             carro.rigidbody.isKinematic = true;
             carro.rigidbody.interpolation = RigidbodyInterpolation.None;
             // The bar values here have to match the car ids the server uses.

@@ -632,7 +632,7 @@ public class acelera : MonoBehaviour, IComparable
                 // in Update.
                 GetComponent<Rigidbody>().AddRelativeForce(Vector3.up * (velocity / 100f) * downforce * -1f);
             }
-            bool flag = false;
+            bool rodaNoChao = false;
             // Drag is almost zero in the air and goes back to the grounded value as soon as a rear
             // wheel touches down.
             GetComponent<Rigidbody>().drag = 0.01f;
@@ -641,7 +641,7 @@ public class acelera : MonoBehaviour, IComparable
             if (ColiderRodas[2].isGrounded)
             {
                 GetComponent<Rigidbody>().drag = tempdrag;
-                flag = true;
+                rodaNoChao = true;
                 Vector3 force = Vector3.forward * motore / motordiv;
                 if (player)
                 {
@@ -674,7 +674,7 @@ public class acelera : MonoBehaviour, IComparable
             if (ColiderRodas[3].isGrounded)
             {
                 GetComponent<Rigidbody>().drag = tempdrag;
-                flag = true;
+                rodaNoChao = true;
                 Vector3 force2 = Vector3.forward * motore / motordiv;
                 if (player)
                 {
@@ -702,7 +702,7 @@ public class acelera : MonoBehaviour, IComparable
             }
             // After 11 fixed steps in a row with neither rear wheel grounded, the car loses power;
             // count starts again when a wheel lands.
-            if (!flag)
+            if (!rodaNoChao)
             {
                 count--;
                 if (count < 0)
@@ -783,8 +783,8 @@ public class acelera : MonoBehaviour, IComparable
     public int CompareTo(object obj)
     {
         // A direct cast, so any non-acelera object throws; only null reaches the check below.
-        acelera acelera = (acelera)obj;
-        if (acelera == null)
+        acelera outro = (acelera)obj;
+        if (outro == null)
         {
             return 1;
         }
@@ -792,11 +792,11 @@ public class acelera : MonoBehaviour, IComparable
         // passed.
         if (finished)
         {
-            if (acelera.tempototal > tempototal)
+            if (outro.tempototal > tempototal)
             {
                 return -1;
             }
-            if (acelera.tempototal < tempototal)
+            if (outro.tempototal < tempototal)
             {
                 return 1;
             }
@@ -805,17 +805,17 @@ public class acelera : MonoBehaviour, IComparable
         else
         {
             // A result of 1 puts the other car first, so sorting gives leaders first.
-            if (acelera.voltas > voltas)
+            if (outro.voltas > voltas)
             {
                 return 1;
             }
             // Waypoint counts are compared even when this car has more laps, so it can rank behind
             // a car with fewer laps but more waypoints.
-            if (acelera.waypassed > waypassed)
+            if (outro.waypassed > waypassed)
             {
                 return 1;
             }
-            if (acelera.voltas == voltas && acelera.waypassed == waypassed)
+            if (outro.voltas == voltas && outro.waypassed == waypassed)
             {
                 return 0;
             }

@@ -346,14 +346,14 @@ public class acelera_newcar : MonoBehaviour, IComparable
             {
                 this.GetComponent<Rigidbody>().AddRelativeForce(Vector3.up * (this.velocity / 100f) * this.downforce * -1f);
             }
-            bool flag = false;
+            bool rodaNoChao = false;
             // Near-zero drag in the air, and the grounded drag comes back when a rear wheel lands.
             this.GetComponent<Rigidbody>().drag = 0.01f;
             // Only rear colliders 2 and 3 give thrust, and each grounded one adds its own share.
             if (this.ColiderRodas[2].isGrounded)
             {
                 this.GetComponent<Rigidbody>().drag = this.tempdrag;
-                flag = true;
+                rodaNoChao = true;
                 Vector3 force = Vector3.forward * this.motore / this.motordiv;
                 if (this.player)
                 {
@@ -382,7 +382,7 @@ public class acelera_newcar : MonoBehaviour, IComparable
             if (this.ColiderRodas[3].isGrounded)
             {
                 this.GetComponent<Rigidbody>().drag = this.tempdrag;
-                flag = true;
+                rodaNoChao = true;
                 Vector3 force2 = Vector3.forward * this.motore / this.motordiv;
                 if (this.player)
                 {
@@ -409,7 +409,7 @@ public class acelera_newcar : MonoBehaviour, IComparable
                 this.GetComponent<Rigidbody>().AddRelativeForce(force2);
             }
             // Power is lost after 11 steps in a row with no rear wheel grounded.
-            if (!flag)
+            if (!rodaNoChao)
             {
                 this.count--;
                 if (this.count < 0)
@@ -470,18 +470,18 @@ public class acelera_newcar : MonoBehaviour, IComparable
 
     public int CompareTo(object obj)
     {
-        acelera_newcar acelera = (acelera_newcar)obj;
-        if (acelera == null)
+        acelera_newcar outro = (acelera_newcar)obj;
+        if (outro == null)
         {
             return 1;
         }
         if (this.finished)
         {
-            if (acelera.tempototal > this.tempototal)
+            if (outro.tempototal > this.tempototal)
             {
                 return -1;
             }
-            if (acelera.tempototal < this.tempototal)
+            if (outro.tempototal < this.tempototal)
             {
                 return 1;
             }
@@ -489,15 +489,15 @@ public class acelera_newcar : MonoBehaviour, IComparable
         }
         else
         {
-            if (acelera.voltas > this.voltas)
+            if (outro.voltas > this.voltas)
             {
                 return 1;
             }
-            if (acelera.waypassed > this.waypassed)
+            if (outro.waypassed > this.waypassed)
             {
                 return 1;
             }
-            if (acelera.voltas == this.voltas && acelera.waypassed == this.waypassed)
+            if (outro.voltas == this.voltas && outro.waypassed == this.waypassed)
             {
                 return 0;
             }

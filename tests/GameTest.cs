@@ -50,10 +50,10 @@ public abstract class GameTest
 		return true;
 	}
 
-	protected static void Send(string obj, string method, object arg = null)
+	protected static void Send(string objectName, string method, object arg = null)
 	{
-		GameObject go = GameObject.Find(obj);
-		Assert.True(go != null, "no object " + obj);
+		GameObject go = GameObject.Find(objectName);
+		Assert.True(go != null, "no object " + objectName);
 		if (arg == null) go.SendMessage(method);
 		else go.SendMessage(method, arg);
 		EngineHost.Frame();
