@@ -3,7 +3,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 16 (the player's tracks, TrackselectionPlayer) and 18 (the track editor, Editor).</summary>
+/// <summary>The player's tracks (TrackselectionPlayer) and the track editor (Editor).</summary>
 public class EditorTests : GameTest
 {
 	const string SQUARE = "0,3,0,3,0,3,0,3,10";

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 14: the ghost race (record, upload, download, replay) and its rules.</summary>
+/// <summary>The ghost race (record, upload, download, replay) and its rules.</summary>
 public class GhostTests : GameTest
 {
 	static Instanciador Inst => GameObject.Find("Instanciador").GetComponent<Instanciador>();

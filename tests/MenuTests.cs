@@ -4,7 +4,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 2, 3 and 4 in the Menu scene, and the start screen on saved data.</summary>
+/// <summary>The Menu scene's settings, navigation and ghost mode entry, and the start screen on
+/// saved data.</summary>
 public class MenuTests : GameTest
 {
 	static UIRadioBtn Radio(string name)

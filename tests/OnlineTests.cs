@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 15: the online race (scene Multiplayer), this peer being the server.</summary>
+/// <summary>The online race (scene Multiplayer), this peer being the server.</summary>
 public class OnlineTests : GameTest
 {
 	[Fact]

@@ -4,7 +4,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 12, 13, 17 and 21 (race part): the single race and its rules.</summary>
+/// <summary>The single race, its HUD, the custom track race and the small race components, and
+/// their rules.</summary>
 public class RaceTests : GameTest
 {
 	public RaceTests()

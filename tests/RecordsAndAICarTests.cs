@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 19 (records viewer) and 20 (the AI car and the player's tap-driven car).</summary>
+/// <summary>The records viewer, and the AI car with the player's tap-driven car.</summary>
 public class RecordsAndAICarTests : GameTest
 {
 	static Record Row(string position, string car)

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 22: saved data and the rules of MainScript.</summary>
+/// <summary>Saved data and the rules of MainScript.</summary>
 public class SavedDataTests : GameTest
 {
 	[Fact]

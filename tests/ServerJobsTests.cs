@@ -12,7 +12,8 @@ using UnityEngine;
 using Xunit;
 using S = ServerManager.SMStates;
 
-/// <summary>Jobs 1, 5, 7, 8, 10, 11 against the server stand-in; the parsers; ServerManager.</summary>
+/// <summary>The start screen's offers, the contest and track updates, redeem codes, banners,
+/// statistics and push notifications against the server stand-in; the parsers; ServerManager.</summary>
 public class ServerJobsTests : GameTest
 {
 	static string Text(string name) => GameObject.Find(name).GetComponent<SpriteText>().Text;

@@ -3,8 +3,9 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 6, 1 (buying), 18 (store), 9 and the device's user name: the store
-/// through the billing stand-in, which pays only when the test says so (StoreManager.PayNext).</summary>
+/// <summary>The stores of the menu, the start screen's offer and the editor, the ads and the
+/// device's user name: the store through the billing stand-in, which pays only when the test says
+/// so (StoreManager.PayNext).</summary>
 public class StoreTests : GameTest
 {
 	const string ERROR = "AN ERROR OCCURED WHILE\nPROCESSING YOUR PURCHASE.";

@@ -27,7 +27,7 @@ namespace UnityEngine
 			}
 		}
 
-		// One fixed step (engine-core's player loop calls it): every non-kinematic body on an active
+		// One fixed step (EngineHost's player loop calls it): every non-kinematic body on an active
 		// object takes its forces, gravity and drag, moves, and is kept above the ground.
 		internal static void Step(float dt)
 		{
